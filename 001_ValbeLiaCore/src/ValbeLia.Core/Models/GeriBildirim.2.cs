@@ -1,0 +1,8 @@
+namespace ValbeLia.Core.Models;
+
+public enum GeriBildirimDurum
+{
+    Acik,
+    Cevaplandi,
+    Cozuldu,
+}

@@ -1,0 +1,6 @@
+namespace ValbeLia.Core.Models;
+
+public interface IErisimAdi
+{
+    string ErisimAdi { get; }
+}

@@ -1,0 +1,10 @@
+namespace ValbeLia.Core.Models;
+
+/// <summary>Kayıtlı/geçmiş ödemenin yöntemi.</summary>
+public enum MakbuzTuru
+{
+    Nakit,
+    Kart,
+    Cek,
+    Senet,
+}

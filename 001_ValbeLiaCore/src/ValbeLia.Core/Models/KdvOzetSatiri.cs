@@ -1,0 +1,3 @@
+namespace ValbeLia.Core.Models;
+
+public sealed record KdvOzetSatiri(string Etiket, decimal Tutar);

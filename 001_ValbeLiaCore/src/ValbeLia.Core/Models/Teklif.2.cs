@@ -1,0 +1,9 @@
+namespace ValbeLia.Core.Models;
+
+public enum TeklifDurumu
+{
+    Bekliyor,
+    SiparisOldu,
+    Tamamlandi,
+    Kapandi,
+}

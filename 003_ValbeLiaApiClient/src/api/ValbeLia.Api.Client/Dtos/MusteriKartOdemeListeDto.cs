@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace ValbeLia.Api.Client.Dtos;
+
+public sealed record MusteriKartOdemeListeDto(
+    int? ToplamSayi,
+    decimal? GenelToplam,
+    List<MusteriKartOdemeDto> Kayitlar
+);

@@ -1,0 +1,5 @@
+using System.Text.Json.Serialization;
+
+namespace ValbeLia.Api.Client.Dtos;
+
+public sealed record GeriBildirimOkunmamisDto(int Sayi);

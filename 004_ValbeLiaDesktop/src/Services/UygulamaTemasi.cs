@@ -1,0 +1,6 @@
+namespace ValbeLia.Desktop.Services;
+
+public enum UygulamaTemasi
+{
+    Sistem, Acik, Koyu, Gri
+}

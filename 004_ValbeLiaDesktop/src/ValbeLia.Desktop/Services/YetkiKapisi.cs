@@ -1,0 +1,25 @@
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.UI.Xaml;
+using Microsoft.UI.Xaml.Controls;
+using Microsoft.UI.Xaml.Navigation;
+using ValbeLia.Core.Abstractions;
+using ValbeLia.Core.Auth;
+using ValbeLia.Desktop.Models;
+using ValbeLia.Desktop.Views;
+
+namespace ValbeLia.Desktop.Services;
+
+public static class YetkiKapisi
+{
+    /// <summary>Engelliyse YetkiYokPage gösterir ve true döner.</summary>
+    public static bool Kapali(IslemId islem, string modulAdi)
+    {
+        var kullanici = App.Services.GetRequiredService<IAuthService>().CurrentUser;
+        // Erişim anahtarı Core'daki IslemIdExtensions.Key'den gelir.
+        if (kullanici?.Engelli(islem.Key()) != true) return false;
+
+        App.Services.GetRequiredService<INavigationService>().NavigateAndRemoveCurrent<YetkiYokPage>(
+            new YetkiYokArg(modulAdi));
+        return true;
+    }
+}
