@@ -22,7 +22,7 @@ public interface ISiparisService
     Task<SiparisSonucu> SiparisOlusturAsync(
         string aciklama,
         string istekKimligi,
-        IReadOnlyList<(string StokKodu, decimal Adet)> satirlar,
+        IReadOnlyList<(string StokKodu, decimal Miktar)> satirlar,
         CancellationToken ct = default);
 
     Task<IReadOnlyList<Teklif>> GetTekliflerimAsync(CancellationToken ct = default);

@@ -1,6 +1,4 @@
 using ValbeLia.Core.Abstractions;
-using ValbeLia.Core.Cache;
-using ValbeLia.Core.Services;
 
 namespace ValbeLia.Core.Auth;
 

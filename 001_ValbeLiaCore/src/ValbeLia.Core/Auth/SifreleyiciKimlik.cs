@@ -1,6 +1,5 @@
 using System.Text.Json;
 using ValbeLia.Core.Abstractions;
-using ValbeLia.Core.Services;
 
 namespace ValbeLia.Core.Auth;
 

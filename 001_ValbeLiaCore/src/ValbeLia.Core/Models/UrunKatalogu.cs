@@ -8,5 +8,5 @@ namespace ValbeLia.Core.Models;
 /// <param name="Surum">Katalogun sürüm anahtarı.</param>
 /// <param name="Urunler">Ürünlerin salt okunur listesi.</param>
 public sealed record UrunKatalogu(
-    string Surum,
+    string? Surum,
     IReadOnlyList<Urun> Urunler);

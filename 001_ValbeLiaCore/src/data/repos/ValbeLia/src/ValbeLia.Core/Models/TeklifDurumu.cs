@@ -20,7 +20,7 @@ public static class TeklifDurumuExtensions
     // Ham durum metni Türkçe kurallarla normalize edilir ve yalnız harf/rakam
     // bırakılarak eşlenir; büyük/küçük harf ve noktalama farkı sonucu
     // değiştirmez. Tanınmayan değer Bekliyor sayılır.
-    public static TeklifDurumu Cevir(string? ham)
+    public static TeklifDurumu Cevir(this string? ham)
     {
         var s = new string(TurkceArama.Normalize(ham)
             .Where(char.IsLetterOrDigit).ToArray());

@@ -1,8 +1,0 @@
-namespace ValbeLia.Core.Models;
-
-public enum GeriBildirimDurum
-{
-    Acik,
-    Cevaplandi,
-    Cozuldu,
-}

@@ -1,9 +1,0 @@
-namespace ValbeLia.Core.Models;
-
-public enum TeklifDurumu
-{
-    Bekliyor,
-    SiparisOldu,
-    Tamamlandi,
-    Kapandi,
-}
