@@ -132,6 +132,6 @@ public sealed partial class KendiKonumlarimPage : Page
     protected override void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        YetkiKapisi.Kapali(IslemId.Konumlarim, "Konumlarım");
+        YetkiKapisi.Kapali(IslemId.Konum, "Konumlarım");
     }
 }

@@ -8,7 +8,7 @@ namespace ValbeLia.Desktop.Controls;
 /// </summary>
 public static class DiyalogStili
 {
-    public static ContentDialog Hazirla(this ContentDialog diyalog, XamlRoot? kok)
+    public static ContentDialog Hazirla(this ContentDialog diyalog, XamlRoot? kok = null)
     {
         if (kok is not null)
             diyalog.XamlRoot = kok;

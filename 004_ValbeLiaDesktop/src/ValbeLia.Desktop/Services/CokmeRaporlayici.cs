@@ -43,7 +43,7 @@ namespace ValbeLia.Desktop.Services
 							BaslangicUtc: iz.BaslangicUtc.ToString("O"),
 							Pid: iz.Pid,
 							Makine: MakineAdi(),
-							Os: IsletimSistemi(),
+							IsletimSistemi: IsletimSistemi(),
 							GunlukKuyrugu: kuyruk), ct).ConfigureAwait(false);
 
 						OturumIzi.Kapat(iz);

@@ -54,9 +54,9 @@ namespace ValbeLia.Desktop.Services
 			OkunmamisSayisi: Math.Max(d.OkunmamisSayisi, 0));
 		private static GeriBildirimMesaj ToDomain(GeriBildirimMesajDto d) => new(
 			Id: d.Id,
-			GelistiriciMi: d.GelistiriciMi,
+			DestekMi: d.GelistiriciMi,
 			Icerik: d.Icerik ?? string.Empty,
-			OlusturmaTarihi: UtcZaman.Coz(d.OlusturmaTarihi));
+			Tarih: UtcZaman.Coz(d.OlusturmaTarihi));
 		private static string CihazMetaUret()
 		{
 			var v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;

@@ -152,6 +152,9 @@ public sealed partial class CariHareketlerViewModel : ObservableObject
 
     public TaslakOzeti TaslakOzeti => TaslakOzeti.Hesapla(_taslaklar);
 
+    /// <summary>Defter bakiyesi hesaplandı ve taslak deposunun yüklemesi sonuçlandı.</summary>
+    public bool BakiyeHazir => _hesaplananBakiye is not null && TaslakSonuclandi;
+
     /// <summary>Bakiye hazır ve raporlanmamış fatura varsa bakiye kırılımı gösterilir.</summary>
     public bool KirilimVar => BakiyeHazir && !TaslakOzeti.BosMu;
 

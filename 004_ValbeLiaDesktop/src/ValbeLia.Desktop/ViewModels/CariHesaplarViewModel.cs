@@ -26,7 +26,7 @@ public sealed class CariSatir : IErisimAdi
     public bool BorcluMu => Kaynak.Durum == BakiyeDurumu.Borclu;
     public bool GrMi => Kaynak.GrMi;
     public BakiyeDurumu Durum => Kaynak.Durum;
-    public bool TutarVar => Kaynak.Durum != BakiyeDurumu.SifirBakiye;
+    public bool TutarVar => Kaynak.Durum != BakiyeDurumu.Sifir;
 
     public string ErisimAdi => ErisimMetni.Birlestir(Kod, Unvan, DurumMetni, TutarVar ? Tutar : null);
 }
@@ -147,7 +147,7 @@ public sealed partial class CariHesaplarViewModel : ObservableObject
     private decimal ToplamBakiye => Cariler.Sum(x => x.Kaynak.Bakiye);
     public BakiyeDurumu ToplamDurum => ToplamBakiye.Durum();
     public string ToplamTutar => Bicim.Tl(Math.Abs(ToplamBakiye));
-    public string ToplamEtiket => ToplamDurum == BakiyeDurumu.SifirBakiye ? ToplamDurum.Aciklama() : $"Toplam {ToplamDurum.Aciklama()}";
+    public string ToplamEtiket => ToplamDurum == BakiyeDurumu.Sifir ? ToplamDurum.Aciklama() : $"Toplam {ToplamDurum.Aciklama()}";
 
     private void OzetiTazele()
     {
@@ -230,7 +230,7 @@ public sealed partial class CariHesaplarViewModel : ObservableObject
 
     private async Task<IReadOnlyList<GrHesap>> GrHesaplariCekAsync(CancellationToken ct)
     {
-        if (_auth.CurrentUser?.Engelli(IslemId.GrybOdemeBilgisiAl.Key()) ?? false)
+        if (_auth.CurrentUser?.Engelli(IslemId.Gr.Key()) ?? false)
         {
             return Array.Empty<GrHesap>();   // yetki yoksa istek atma
         }

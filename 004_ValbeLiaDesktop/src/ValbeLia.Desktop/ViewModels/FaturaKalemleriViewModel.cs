@@ -29,8 +29,8 @@ public sealed partial class TeklifSatir : ObservableObject, IErisimAdi
         string.Join(" • ", new[] { Bicim.Tarih(Kaynak.Tarih), $"{Kaynak.SatirSayisi} kalem" }.Where(p => !string.IsNullOrWhiteSpace(p)));
 
     public string DurumEtiketi => Kaynak.Durum.Etiket();
-    public bool DurumBekliyor => Kaynak.Durum == TeklifDurumu.BekliyorSaticida;
-    public bool DurumIyi => Kaynak.Durum is TeklifDurumu.Tamamlandi or TeklifDurumu.KismiTamamlandi;
+    public bool DurumBekliyor => Kaynak.Durum == TeklifDurumu.Bekliyor;
+    public bool DurumIyi => Kaynak.Durum is TeklifDurumu.Tamamlandi or TeklifDurumu.SiparisOldu;
     public bool DurumKapandi => Kaynak.Durum == TeklifDurumu.Kapandi;
     public bool Tiklanabilir => Kaynak.KalemlereGidilebilir;
 

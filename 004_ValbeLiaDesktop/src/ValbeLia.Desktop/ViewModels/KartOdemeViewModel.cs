@@ -128,13 +128,16 @@ public sealed partial class KartOdemeViewModel : ObservableObject
 
     public string OdemeCariDurumMetni => OdemeCarisi?.Durum.Aciklama() ?? string.Empty;
 
-    public BakiyeDurumu OdemeCariDurum => OdemeCarisi?.Durum ?? BakiyeDurumu.Kapali;
+    public BakiyeDurumu OdemeCariDurum => OdemeCarisi?.Durum ?? BakiyeDurumu.Sifir;
 
     /// <summary>Seçim gizliyken (tek cari var) başlık metni yine de hesabı anlatsın diye.</summary>
     public string OdemeHesabiSeciciUnvan => _odemeCarileri.Count > 0 ? _odemeCarileri[0].AltBaslik : string.Empty;
 
     /// <summary>Seçili cari'nin ödenebilecek (borç) bakiyesi — "tüm bakiye" kısayolu ve tutarın üstündeki ipucu.</summary>
     public decimal? AktarilabilirBorc => OdemeCarisi is { } c && c.Bakiye > 0m ? c.Bakiye : null;
+
+    /// <summary>"Tüm bakiye" kısayolu yalnız ödenecek bir borç varken gösterilir.</summary>
+    public bool TumBakiyeVar => AktarilabilirBorc is not null;
 
     /// <summary>Ekranda yazılı tutar — <see cref="Tutar"/> metninden türetilir.</summary>
     public decimal? TutarSayisal => TutarGiris.Ayristir(Tutar);

@@ -46,7 +46,7 @@ namespace ValbeLia.Desktop.Views
         protected override async void OnNavigatedTo(global::Microsoft.UI.Xaml.Navigation.NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
-            if (YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.Cari_Hesap_Hareketleri, "Cari Hesaplarım"))
+            if (YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.Cari, "Cari Hesaplarım"))
             {
                 return;
             }

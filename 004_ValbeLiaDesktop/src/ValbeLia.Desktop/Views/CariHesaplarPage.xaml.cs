@@ -113,7 +113,7 @@ namespace ValbeLia.Desktop.Views
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
-            YetkiKapisi.Kapali(IslemId.CariHesaplar, "Cari Hesaplarım");
+            YetkiKapisi.Kapali(IslemId.Cari, "Cari Hesaplarım");
         }
     }
 }

@@ -27,7 +27,7 @@ public sealed partial class GeriBildirimPage : Page
     {
         base.OnNavigatedTo(e);
         // Görüntüleme yetkisi yoksa sayfa hiçbir veri yüklemez.
-        if (YetkiKapisi.Kapali(IslemId.ModulGeriBildirimGorunturluk, "Geri Bildirim"))
+        if (YetkiKapisi.Kapali(IslemId.GeriBildirim, "Geri Bildirim"))
         {
             return;
         }

@@ -212,7 +212,7 @@ public sealed partial class KendiIbanlarimPage : Page
     protected override void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        YetkiKapisi.Kapali(IslemId.KendiIbanlarimGor, "IBAN Bilgilerim");
+        YetkiKapisi.Kapali(IslemId.Iban, "IBAN Bilgilerim");
     }
 
     #endregion

@@ -34,6 +34,6 @@ public sealed partial class IskontoPage : Page
     protected override void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        YetkiKapisi.Kapali(IslemId.FiyatHesaplamaKart, "İskonto Hesaplama");
+        YetkiKapisi.Kapali(IslemId.Iskonto, "İskonto Hesaplama");
     }
 }

@@ -81,9 +81,9 @@ public sealed partial class HomeViewModel : ObservableObject
     public bool BakiyeKartiVar => _cariVm.Ozet is not null || _cariVm.OzetYukleniyor;
     public string BakiyeTutar => _cariVm.Ozet is { } o ? Services.Bicim.Tl(o.GosterilenTutar) : "—";
     public string BakiyeEtiket => _cariVm.Ozet is not { } s ? "Bakiye"
-        : s.Durum == BakiyeDurumu.Belirsiz ? s.Durum.Aciklama() : "Toplam " + s.Durum.Aciklama();
+        : s.Durum == BakiyeDurumu.Sifir ? s.Durum.Aciklama() : "Toplam " + s.Durum.Aciklama();
 
-    public BakiyeDurumu BakiyeDurum => _cariVm.Ozet?.Durum ?? BakiyeDurumu.Belirsiz;
+    public BakiyeDurumu BakiyeDurum => _cariVm.Ozet?.Durum ?? BakiyeDurumu.Sifir;
     public IReadOnlyList<decimal> BakiyeSerisi => _cariVm.Ozet?.Seri ?? System.Array.Empty<decimal>();
     public bool SparklineVar => !_cariVm.OzetYukleniyor && BakiyeSerisi.Count >= 2;
 
@@ -149,19 +149,19 @@ public sealed partial class HomeViewModel : ObservableObject
         {
             new PortalKart
             {
-                Islem = IslemId.FirmaFatura, Baslik = "Fatura Bilgilerim", GlyphKodu = 0xE8A5,
+                Islem = IslemId.FaturaBilgi, Baslik = "Fatura Bilgilerim", GlyphKodu = 0xE8A5,
                 RenkKaynagi = "LorrelinBlue", YumusakRenkKaynagi = "LorrelinBlueSoft",
                 HedefSayfa = typeof(FaturaBilgilerimPage), Aciklama = "Firmanızın fatura künyesi",
             },
             new PortalKart
             {
-                Islem = IslemId.IbanBilgileri, Baslik = "IBAN Bilgilerim", GlyphKodu = 0xE8C7,
+                Islem = IslemId.Iban, Baslik = "IBAN Bilgilerim", GlyphKodu = 0xE8C7,
                 RenkKaynagi = "LorrelinSlate", YumusakRenkKaynagi = "LorrelinSlateSoft",
                 HedefSayfa = typeof(KendiIbanlarimPage), Aciklama = "Kendi banka hesaplarınızı ekleyin ve paylaşın",
             },
             new PortalKart
             {
-                Islem = IslemId.Konumlarimiz, Baslik = "Konumlarım", GlyphKodu = 0xE707,
+                Islem = IslemId.Konum, Baslik = "Konumlarım", GlyphKodu = 0xE707,
                 RenkKaynagi = "LorrelinAmber", YumusakRenkKaynagi = "LorrelinAmberSoft",
                 HedefSayfa = typeof(KendiKonumlarimPage), Aciklama = "Mağaza, depo ve şantiye adresleriniz",
             },
@@ -171,19 +171,19 @@ public sealed partial class HomeViewModel : ObservableObject
         {
             new()
             {
-                Islem = IslemId.FirmaFatura, Baslik = "Fatura Bilgileri", GlyphKodu = 0xE8A5,
+                Islem = IslemId.FaturaBilgi, Baslik = "Fatura Bilgileri", GlyphKodu = 0xE8A5,
                 RenkKaynagi = "LorrelinBlue", YumusakRenkKaynagi = "LorrelinBlueSoft",
                 HedefSayfa = typeof(FirmaFaturaBilgileriPage), Aciklama = "Faturada kullanılacak firma bilgileri",
             },
             new()
             {
-                Islem = IslemId.IbanBilgileri, Baslik = "IBAN Bilgileri", GlyphKodu = 0xE8C7,
+                Islem = IslemId.Iban, Baslik = "IBAN Bilgileri", GlyphKodu = 0xE8C7,
                 RenkKaynagi = "LorrelinSlate", YumusakRenkKaynagi = "LorrelinSlateSoft",
                 HedefSayfa = typeof(FirmaIbanBilgileriPage), Aciklama = "Banka hesap numaraları ve IBAN'lar",
             },
             new()
             {
-                Islem = IslemId.Konumlarimiz, Baslik = "Konumlarımız", GlyphKodu = 0xE707,
+                Islem = IslemId.Konum, Baslik = "Konumlarımız", GlyphKodu = 0xE707,
                 RenkKaynagi = "LorrelinAmber", YumusakRenkKaynagi = "LorrelinAmberSoft",
                 HedefSayfa = typeof(KonumlarPage), Aciklama = "Merkez ofis ve showroom konumları",
             },
@@ -295,37 +295,37 @@ public sealed partial class HomeViewModel : ObservableObject
     {
         new PortalKart
         {
-            Islem = IslemId.CariHesaplarim, Baslik = "Cari Hesaplarım", GlyphKodu = 0xE8A5,
+            Islem = IslemId.Cari, Baslik = "Cari Hesaplarım", GlyphKodu = 0xE8A5,
             RenkKaynagi = "LorrelinBlue", YumusakRenkKaynagi = "LorrelinBlueSoft",
             HedefSayfa = typeof(CariHesaplarPage), Aciklama = CariAciklamasi(),
         },
         new PortalKart
         {
-            Islem = IslemId.SiparisVer, Baslik = "Sipariş Ver", GlyphKodu = 0xE7BF,
+            Islem = IslemId.Siparis, Baslik = "Sipariş Ver", GlyphKodu = 0xE7BF,
             RenkKaynagi = "LorrelinBlue", YumusakRenkKaynagi = "LorrelinBlueSoft",
             HedefSayfa = typeof(SiparisVerPage), Aciklama = "Sipariş oluştur, tekliflerini gör",
         },
         new PortalKart
         {
-            Islem = IslemId.UrunHareketlerim, Baslik = "Ürün Hareketlerim", GlyphKodu = 0xE7B8,
+            Islem = IslemId.StokHareket, Baslik = "Ürün Hareketlerim", GlyphKodu = 0xE7B8,
             RenkKaynagi = "LorrelinAmber", YumusakRenkKaynagi = "LorrelinAmberSoft",
             HedefSayfa = typeof(UrunHareketlerimPage), Aciklama = "Geçmiş alımların ve fiyatların",
         },
         new PortalKart
         {
-            Islem = IslemId.BekleyenSiparisler, Baslik = "Bekleyen Siparişlerim", GlyphKodu = 0xE916,
+            Islem = IslemId.BekleyenSiparis, Baslik = "Bekleyen Siparişlerim", GlyphKodu = 0xE916,
             RenkKaynagi = "LorrelinAmber", YumusakRenkKaynagi = "LorrelinAmberSoft",
             HedefSayfa = typeof(BekleyenSiparislerPage), Aciklama = "Teslim edilmeyi bekleyen kalemler",
         },
         new PortalKart
         {
-            Islem = IslemId.Irsaliyelerim, Baslik = "İrsaliyelerim", GlyphKodu = 0xE8A5,
+            Islem = IslemId.BekleyenIrsaliye, Baslik = "İrsaliyelerim", GlyphKodu = 0xE8A5,
             RenkKaynagi = "LorrelinSlate", YumusakRenkKaynagi = "LorrelinSlateSoft",
             Aciklama = "Yakında",
         },
         new PortalKart
         {
-            Islem = IslemId.KartOdeme, Baslik = "Kart ile Ödeme", GlyphKodu = 0xE8C7,
+            Islem = IslemId.KartTahsilat, Baslik = "Kart ile Ödeme", GlyphKodu = 0xE8C7,
             RenkKaynagi = "LorrelinGreen", YumusakRenkKaynagi = "LorrelinGreenSoft",
             HedefSayfa = typeof(KartOdemePage), Aciklama = "Kredi kartıyla borç öde",
             LogoYollari = BankaLogolari("qnb", "ziraat", "akbank"),

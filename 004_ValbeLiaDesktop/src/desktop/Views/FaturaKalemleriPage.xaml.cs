@@ -109,10 +109,10 @@ public sealed partial class FaturaKalemleriPage : Page
             App.Services.GetRequiredService<ValbeLia.Desktop.Services.INavigationService>()
                 .Navigate<PdfGoruntulePage>(new PdfGoruntuleArg(
                     Baslik: orijinal ? "Orijinal Fatura" : belge ?? "Fatura",
-                    DosyaYolu: null,
+                    YerelDosyaYolu: null,
                     Bytes: veri,
-                    SaveAsDefaultName: orijinal ? $"Orijinal {dosyaAdi}" : dosyaAdi,
-                    OrijinalSayfayaYakin: false));
+                    DosyaAdi: orijinal ? $"Orijinal {dosyaAdi}" : dosyaAdi,
+                    SonSayfa: false));
         }
         catch (Exception ex)
         {

@@ -39,6 +39,6 @@ public sealed partial class FirmaFaturaBilgileriPage : Page
     {
         base.OnNavigatedTo(e);
         // Giriş kapısı: Fatura Bilgileri (id 10).
-        YetkiKapisi.Kapali(IslemId.FIRMA_FATURA_BILGILERI, "Fatura Bilgileri");
+        YetkiKapisi.Kapali(IslemId.FaturaBilgi, "Fatura Bilgileri");
     }
 }

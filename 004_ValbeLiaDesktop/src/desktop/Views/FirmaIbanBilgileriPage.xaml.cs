@@ -67,6 +67,6 @@ public sealed partial class FirmaIbanBilgileriPage : Page
     {
         base.OnNavigatedTo(e);
         // Giriş kapısı: IBAN Bilgileri (id 11).
-        YetkiKapisi.Kapali(IslemId.FIRMA_IBAN_BILGILERI, "IBAN Bilgileri");
+        YetkiKapisi.Kapali(IslemId.Iban, "IBAN Bilgileri");
     }
 }

@@ -39,7 +39,7 @@ public sealed partial class KartOdemePage : Page
         base.OnNavigatedTo(e);
         ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
         ViewModel.PropertyChanged += ViewModel_PropertyChanged;
-        if (YetkiKapisi.Kapali(IslemId.KartIleOdeme, "Kart ile Ödeme"))
+        if (YetkiKapisi.Kapali(IslemId.KartTahsilat, "Kart ile Ödeme"))
         {
             return;
         }
@@ -221,7 +221,7 @@ public sealed partial class KartOdemePage : Page
         }
         catch (Exception ex)
         {
-            await HataGosterAsync("Makbuz açılamadı", ApiHata.Mesaj(ex));
+            await GosterUyariAsync("Makbuz açılamadı", ApiHata.Mesaj(ex));
         }
         finally
         {

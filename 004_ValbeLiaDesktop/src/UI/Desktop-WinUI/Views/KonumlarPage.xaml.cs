@@ -85,6 +85,6 @@ public sealed partial class KonumlarPage : Page
     protected override void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.Konumlar, "Konumlarımız");
+        YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.Konum, "Konumlarımız");
     }
 }

@@ -35,7 +35,7 @@ public sealed partial class KatalogPage : Page
     protected override async void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        if (YetkiKapisi.Kapali(IslemId.KALOGLAR, "Katalog")) return;
+        if (YetkiKapisi.Kapali(IslemId.Katalog, "Katalog")) return;
         await _viewModel.LoadCommand.ExecuteAsync(null);
     }
 

@@ -97,7 +97,7 @@ public sealed partial class BekleyenSiparislerPage : Page
     protected override async void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        if (YetkiKapisi.Kapali(IslemId.BekleyenSiparisler, "Bekleyen Siparişlerim"))
+        if (YetkiKapisi.Kapali(IslemId.BekleyenSiparis, "Bekleyen Siparişlerim"))
             return;
         if (e.NavigationMode != NavigationMode.New) return;
         await ViewModel.LoadCommand.ExecuteAsync(null);

@@ -34,7 +34,7 @@ public sealed partial class FaturaBilgilerimPage : Page
     {
         base.OnNavigatedTo(e);
 
-        if (YetkiKapisi.Kapali(IslemId.BilgilerimFatura, "Fatura Bilgilerim"))
+        if (YetkiKapisi.Kapali(IslemId.FaturaBilgi, "Fatura Bilgilerim"))
             return;
 
         await ViewModel.LoadCommand.ExecuteAsync(null);

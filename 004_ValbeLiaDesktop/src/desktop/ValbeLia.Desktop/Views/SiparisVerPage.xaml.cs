@@ -32,7 +32,7 @@ public sealed partial class SiparisVerPage : Page
     protected override async void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        if (YetkiKapisi.Kapali(IslemId.SiparisVer, "Sipariş Ver"))
+        if (YetkiKapisi.Kapali(IslemId.Siparis, "Sipariş Ver"))
         {
             return;
         }

@@ -25,7 +25,7 @@ public sealed partial class UrunHareketlerimPage : Page
     protected override async void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        if (Services.YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.UrunHareketlerim, "Ürün Hareketlerim"))
+        if (Services.YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.StokHareket, "Ürün Hareketlerim"))
             return;
         await ViewModel.LoadCommand.ExecuteAsync(null);
 
@@ -51,7 +51,7 @@ public sealed partial class UrunHareketlerimPage : Page
         if (sender is not Button { Tag: UrunGrubuGorunum grup }) return;
         if (!grup.TekrarSiparisVar) return;
         App.Services.GetRequiredService<INavigationService>().Navigate<SiparisVerPage>(
-            new SiparisVerArg([grup.SepetIstegi]), animasyonlu: false);
+            new SiparisVerArg([grup.SepetIstegi]));
     }
 
     private void Geri_Click(object sender, RoutedEventArgs e)

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using ValbeLia.Core.Abstractions;
-using ValbeLia.Core.Api;
 using ValbeLia.Core.Models;
 using ValbeLia.Desktop.Services;
 

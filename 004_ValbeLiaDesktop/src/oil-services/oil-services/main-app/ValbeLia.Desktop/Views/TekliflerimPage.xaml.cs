@@ -24,7 +24,7 @@ public sealed partial class TekliflerimPage : Page
     protected override async void OnNavigatedTo(NavigationEventArgs e)
     {
         base.OnNavigatedTo(e);
-        if (YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.SiparisListesi, "Tekliflerim")) return;
+        if (YetkiKapisi.Kapali(ValbeLia.Core.Auth.IslemId.Siparis, "Tekliflerim")) return;
         if (e.NavigationMode != NavigationMode.New) return;
         await ViewModel.LoadCommand.ExecuteAsync(null);
     }
