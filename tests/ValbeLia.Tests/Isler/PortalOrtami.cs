@@ -31,12 +31,15 @@ public sealed class PortalOrtami : IAsyncLifetime
 
     public async Task DisposeAsync() => await Sunucu.DisposeAsync();
 
-    /// <summary>App.BuildServiceProvider'daki kayıtlar, aynı sırayla.</summary>
-    public ServiceProvider Servisler(BellekOturumDeposu? oturum = null, BellekKimlikDeposu? kimlik = null, string surum = "1.0.0")
+    /// <summary>
+    /// App.BuildServiceProvider'daki kayıtlar, aynı sırayla. <paramref name="adres"/> verilirse istemci
+    /// ortak sunucu yerine ona gider (ör. MinSurum ayarlı ikinci sunucu ya da kapalı bir port).
+    /// </summary>
+    public ServiceProvider Servisler(BellekOturumDeposu? oturum = null, BellekKimlikDeposu? kimlik = null, string surum = "1.0.0", string? adres = null)
     {
         var config = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
-            ["LorrelinApi:BaseUrl"] = Adres,
+            ["LorrelinApi:BaseUrl"] = adres ?? Adres,
             ["LorrelinApi:ApiKey"] = ApiAnahtari,
         }).Build();
 
