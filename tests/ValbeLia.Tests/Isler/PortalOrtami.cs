@@ -20,6 +20,16 @@ public sealed class PortalOrtami : IAsyncLifetime
 {
     public const string ApiAnahtari = "valbelia-yerel-anahtar";
 
+    /// <summary>
+    /// Linux'ta WinRT etkinleştirmesi (BitmapImage, InMemoryRandomAccessStream…) baştan hata versin: yoksa
+    /// yarım kurulan WinRTModule'ün sonlandırıcısı combase'i arar ve test sürecini düşürür.
+    /// </summary>
+    static PortalOrtami()
+    {
+        if (!OperatingSystem.IsWindows())
+            WinRT.ActivationFactory.ActivationHandler = (sinif, _) => throw new PlatformNotSupportedException(sinif);
+    }
+
     public WebApplication Sunucu { get; private set; } = null!;
     public string Adres { get; private set; } = null!;
 

@@ -213,7 +213,7 @@ public sealed partial class KartOdemeViewModel : ObservableObject
     {
         get
         {
-            string? birlik = BinSonuc?.KartTipi;
+            string? birlik = BinSonuc?.Marka;
             string? ham = birlik?.Trim().ToUpperInvariant();
             if (ham is "VISA" or "MASTERCARD" or "TROY" or "AMEX")
             { return ham; }
