@@ -68,6 +68,7 @@ public sealed partial class KartOdemePage : Page
             }
         }
         await ViewModel.LoadCommand.ExecuteAsync(null);
+        await Kartlarim.LoadCommand.ExecuteAsync(null);
         DerinLinkler.BekleyeniAc(App.Services.GetRequiredService<INavigationService>());
         OturumDustuKapisi.BekleyeniIsle(App.Services.GetRequiredService<IOturumDustuBus>());
     }
@@ -100,7 +101,7 @@ public sealed partial class KartOdemePage : Page
         {
             return;
         }
-        ViewModel.OdemeHesabiSec(satir.Kod);
+        ViewModel.OdemeHesabiSec(satir.Kaynak.OdemeKodu);
         HesapSecici.Flyout?.Hide();
     }
 
