@@ -11,6 +11,10 @@ namespace ValbeLia.Desktop.Services;
 
 public static class YetkiKapisi
 {
+    // NavigationService debounce'undan (400ms) uzun: sayfanın OnNavigatedTo'sundan hemen
+    // yapılan yönlendirme debounce'a takılır, bu yüzden dispatcher'da bekleyip gidilir.
+    private const int DebounceAsimiMs = 450;
+
     /// <summary>Engelliyse YetkiYokPage gösterir ve true döner.</summary>
     public static bool Kapali(IslemId islem, string modulAdi)
     {
@@ -18,8 +22,14 @@ public static class YetkiKapisi
         // Erişim anahtarı Core'daki IslemIdExtensions.Key'den gelir.
         if (kullanici?.Engelli(islem.Key()) != true) return false;
 
+        YetkiYokAc(modulAdi);
+        return true;
+    }
+
+    private static async void YetkiYokAc(string modulAdi)
+    {
+        await Task.Delay(DebounceAsimiMs);
         App.Services.GetRequiredService<INavigationService>().NavigateAndRemoveCurrent<YetkiYokPage>(
             new YetkiYokArg(modulAdi));
-        return true;
     }
 }
