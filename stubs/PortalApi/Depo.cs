@@ -37,6 +37,9 @@ public sealed class Depo
     private readonly Dictionary<(int, string), SiparisOlusturYanitDto> _siparisler = new();
     private readonly Dictionary<string, byte[]> _katalogPdfleri = new(StringComparer.Ordinal);
 
+    /// <summary>İstemcilerin gönderdiği çökme raporları (POST /istemci/cokme), geliş sırasıyla.</summary>
+    public System.Collections.Concurrent.ConcurrentQueue<CokmeRaporuIstek> CokmeRaporlari { get; } = new();
+
     public Depo(Tohum tohum)
     {
         _t = tohum;

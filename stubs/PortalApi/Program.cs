@@ -205,8 +205,9 @@ public static class PortalSunucusu
                 k.EngellenenIslemler, j.Uret(k.Id, bitis), bitis));
         });
 
-        app.MapPost("/istemci/cokme", (CokmeRaporuIstek? rapor, ILogger<Depo> log) =>
+        app.MapPost("/istemci/cokme", (CokmeRaporuIstek? rapor, Depo d, ILogger<Depo> log) =>
         {
+            if (rapor is not null) d.CokmeRaporlari.Enqueue(rapor);
             log.LogWarning("Çökme raporu: sürüm {Surum}, kullanıcı {Kullanici}, başlangıç {Baslangic}, makine {Makine}, {Os}\n{Gunluk}",
                 rapor?.Surum, rapor?.Kullanici, rapor?.BaslangicUtc, rapor?.Makine, rapor?.IsletimSistemi, rapor?.GunlukKuyrugu);
             return Results.NoContent();
