@@ -15,13 +15,13 @@ public sealed partial class FirmaFaturaBilgileriPage : Page
     public FirmaFaturaBilgileriPage()
     {
         InitializeComponent();
-        // Sabit firma fatura bilgileri.
-        UnvanMetni.Text = "ÖRNEK TİCARET A.Ş.";
-        AdresMetni.Text = "ÖRNEK MAH. 1. SK. NO:1" + Environment.NewLine + "MERKEZ / ÖRNEKŞEHİR";
-        VergiDairesiMetni.Text = "ÖRNEK VERGİ DAİRESİ";
-        VergiNoMetni.Text = "0000000000";
-        EPostaMetni.Text = "info@ornek-firma.example";
-        TelefonMetni.Text = "0 000 000 00 00";
+        // Sabit firma fatura bilgileri: kopyalananla aynı kaynak.
+        UnvanMetni.Text = FirmaBilgileri.Unvan;
+        AdresMetni.Text = FirmaBilgileri.Adres1 + Environment.NewLine + FirmaBilgileri.Adres2;
+        VergiDairesiMetni.Text = FirmaBilgileri.VergiDairesi;
+        VergiNoMetni.Text = FirmaBilgileri.VergiNo;
+        EPostaMetni.Text = FirmaBilgileri.EPosta;
+        TelefonMetni.Text = FirmaBilgileri.Telefon;
     }
 
     private void Kopyala_Click(object sender, RoutedEventArgs e)

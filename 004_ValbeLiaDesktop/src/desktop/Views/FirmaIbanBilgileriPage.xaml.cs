@@ -39,7 +39,7 @@ public sealed partial class FirmaIbanBilgileriPage : Page
     public FirmaIbanBilgileriPage()
     {
         InitializeComponent();
-        UnvanMetni.Text = "ÖRNEK TİCARET A.Ş.";
+        UnvanMetni.Text = FirmaBilgileri.Unvan;
         IbanListesi.ItemsSource = LorrelinIbanlar;
     }
 
@@ -53,7 +53,7 @@ public sealed partial class FirmaIbanBilgileriPage : Page
 
     private void TumunuKopyala_Click(object sender, RoutedEventArgs e)
     {
-        Paylasim.PanoyaKopyala(IbanPaylasim.TopluMetin("ÖRNEK TİCARET A.Ş.", LorrelinIbanlar.Select(i => (i.Banka, i.Iban))));
+        Paylasim.PanoyaKopyala(IbanPaylasim.TopluMetin(FirmaBilgileri.Unvan, LorrelinIbanlar.Select(i => (i.Banka, i.Iban))));
         KopyalandiBildirimi.Message = "Tüm IBAN'lar panoya kopyalandı.";
         KopyalandiBildirimi.IsOpen = true;
     }

@@ -7,7 +7,7 @@ namespace ValbeLia.Desktop.Models;
 public sealed record BankaIban(string Banka, string Iban) : IErisimAdi
 {
     /// Panoya/paylaşıma giden sabit metin — cari adı + banka + IBAN.
-    public string KopyalanacakMetin => IbanPaylasim.Metin("ÖRNEK ENERJİ LTD. ŞTİ.", Banka, Iban);
+    public string KopyalanacakMetin => IbanPaylasim.Metin(FirmaBilgileri.Unvan, Banka, Iban);
 
     public string ErisimAdi => ErisimMetni.Birlestir(Banka, Iban);
 }
