@@ -88,6 +88,20 @@ public sealed class CariTests(PortalOrtami ortam) : IClassFixture<PortalOrtami>
     }
 
     [Fact]
+    public async Task Ekstre_HesabaBagliOlmayanMerkezReddedilir()
+    {
+        using var sp = await ortam.GirisliServisler();
+        var vm = sp.GetRequiredService<CariHareketlerViewModel>();
+        vm.Hazirla("120.20.0001", "Çankaya Şantiyesi", "ANK-CNK");
+
+        await vm.LoadCommand.ExecuteAsync(null);
+
+        Assert.True(vm.MerkezHatasi);
+        Assert.StartsWith("Seçtiğiniz merkez bu hesaba bağlı görünmüyor", vm.ErrorMessage);
+        Assert.Empty(vm.Gruplar);
+    }
+
+    [Fact]
     public async Task Ekstre_BelgeAyrintisiMakbuzVeBekleyenFaturaPdfi()
     {
         using var sp = await ortam.GirisliServisler();
