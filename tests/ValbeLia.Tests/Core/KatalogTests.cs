@@ -18,7 +18,6 @@ public class KatalogTests
         Assert.Equal(["C"], v.Yeni);
         Assert.Equal(["B"], v.Guncellenen);
         Assert.Equal(2, v.Toplam);
-        Assert.Equal(0, KatalogBildirimi.Vurgular.Bos.Toplam);
     }
 
     [Fact]

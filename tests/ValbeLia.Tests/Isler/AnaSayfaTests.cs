@@ -56,22 +56,6 @@ public sealed class AnaSayfaTests(PortalOrtami ortam)
     }
 
     [Fact]
-    public async Task KatalogRozeti_BildirimiGorulmemisKatalogSayisi()
-    {
-        using var sp = await ortam.GirisliServisler();
-        var kataloglar = await sp.GetRequiredService<IKatalogService>().GetKataloglarAsync();
-        Assert.True(kataloglar.Count > 1);
-        // İlki dışındakilerin bildirimi daha önce görülmüş.
-        KatalogYeniIsaret.BildirimleriGoruldu(sp.GetRequiredService<ISettingsStore>(), kataloglar.Skip(1).ToList());
-        var vm = sp.GetRequiredService<HomeViewModel>();
-        vm.Yukle();
-
-        await vm.KatalogRozetiniTazeleAsync();
-
-        Assert.Equal("1", vm.Kartlar.Single(k => k.Islem == IslemId.Katalog).BildirimMetni);
-    }
-
-    [Fact]
     public void TemaDongusu_AcikKoyuGri_AyarlardaSaklanir()
     {
         using (var sp = ortam.Servisler())

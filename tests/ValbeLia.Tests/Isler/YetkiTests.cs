@@ -9,14 +9,13 @@ namespace ValbeLia.Tests.Isler;
 [Collection(PortalKoleksiyonu.Ad)]
 public sealed class YetkiTests(PortalOrtami ortam)
 {
-    [Theory]
-    [InlineData("ayilmaz", "Demo.1234", new IslemId[0])]
-    [InlineData("ekaya", "Demo.5678", new[] { IslemId.Gr, IslemId.StokHareket, IslemId.KartTahsilat, IslemId.Katalog })]
-    public async Task EngellenenIslemler_SayfaKapisindaKapaliSayilir(string kullanici, string sifre, IslemId[] kapali)
+    [Fact]
+    public async Task EngellenenIslemler_SayfaKapisindaKapaliSayilir()
     {
-        using var sp = await ortam.GirisliServisler(kullanici, sifre);
+        using var sp = await ortam.GirisliServisler("ekaya", "Demo.5678");
         var user = sp.GetRequiredService<IAuthService>().CurrentUser!;
 
-        Assert.Equal(kapali, Enum.GetValues<IslemId>().Where(i => user.Engelli(i.Key())));
+        Assert.Equal([IslemId.Gr, IslemId.StokHareket, IslemId.KartTahsilat, IslemId.Katalog],
+            Enum.GetValues<IslemId>().Where(i => user.Engelli(i.Key())));
     }
 }

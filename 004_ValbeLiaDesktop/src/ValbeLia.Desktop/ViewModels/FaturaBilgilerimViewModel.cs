@@ -222,8 +222,7 @@ public sealed partial class FaturaBilgilerimViewModel(
 
     partial void OnTelefonGirdiChanged(string value)
     {
-        // Kayıtlı numara başında 0 ile gelebilir ("0232 ..."); 10 haneye sığsın diye atılır.
-        var yalnizca = new string(value.Where(char.IsDigit).SkipWhile(c => c == '0').Take(10).ToArray());
+        var yalnizca = new string(value.Where(char.IsDigit).Take(10).ToArray());
         if (yalnizca != value) TelefonGirdi = yalnizca;
     }
 }
