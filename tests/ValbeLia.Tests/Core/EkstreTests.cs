@@ -14,19 +14,20 @@ public class EkstreTests
         new("C1", null, belgeNo, tarih is null ? null : DateTime.Parse(tarih), null, tutar, doviz);
 
     [Fact]
-    public void HareketGrubu_AyniBelgeninSatirlariTekGruptaIlkGorulmeSirasiyla()
+    public void HareketGrubu_AyniBelgeninSatirlariTekGruptaIlkGorulmeSirasiylaTutarlarToplanirBakiyeSonSatirin()
     {
         var gruplar = HareketGrubu.Hesapla(
         [
-            H("2024-01-01", evrakTip: 0, seri: "A", sira: 1),
+            H("2024-01-01", alacak: 20000m, bakiye: 92710.30m, evrakTip: 0, seri: "A", sira: 1),
             H("2024-01-01", evrakTip: 1, belgeNo: " B-7 "),
-            H("2024-01-01", evrakTip: 0, seri: " A ", sira: 1),
+            H("2024-01-01", alacak: 18500m, bakiye: 74210.30m, evrakTip: 0, seri: " A ", sira: 1),
             H("2024-01-02", evrakTip: 1),
         ]);
 
         Assert.Equal(["0-A-1", "belge-B-7", "satir-3"], gruplar.Select(g => g.Id));
         Assert.Equal([2, 1, 1], gruplar.Select(g => g.Satirlar.Count));
         Assert.Equal("A-1", gruplar[0].BelgeReferansi);
+        Assert.Equal((0m, 38500m, 74210.30m), (gruplar[0].Borc, gruplar[0].Alacak, gruplar[0].Bakiye ?? 0));
     }
 
     [Fact]

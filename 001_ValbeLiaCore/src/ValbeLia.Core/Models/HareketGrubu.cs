@@ -57,9 +57,9 @@ public sealed record HareketGrubu
     public string? BelgeNo => Referans.BelgeNo;
     public DateTime? Tarih => Referans.Tarih;
     public string EvrakTipAdi => Referans.EvrakTipAdi;
-    public decimal Borc => Referans.Borc;
-    public decimal Alacak => Referans.Alacak;
-    public decimal? Bakiye => Referans.Bakiye;
+    public decimal Borc => Satirlar.Sum(s => s.Borc);
+    public decimal Alacak => Satirlar.Sum(s => s.Alacak);
+    public decimal? Bakiye => Satirlar[^1].Bakiye;
     public bool TaslakMi => Referans.TaslakMi;
     public bool IrsaliyeMi => Referans.IrsaliyeMi;
     public bool IadeIrsaliyeMi => Referans.IadeIrsaliyeMi;
