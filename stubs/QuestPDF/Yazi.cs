@@ -186,6 +186,7 @@ internal static class Yazitipleri
         {
             Embolden = kalin && yuz.FontStyle.Weight < (int)SKFontStyleWeight.SemiBold,
             Subpixel = true,
+            LinearMetrics = true, // ölçü çizimdeki gibi yuvarlanmamış ilerlemelerle
         };
     }
 

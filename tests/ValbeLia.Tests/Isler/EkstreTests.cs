@@ -22,6 +22,9 @@ public sealed class EkstreTests(PortalOrtami ortam) : IClassFixture<PortalOrtami
         static string Bitisik(string s) => s.Replace(" ", "");
         foreach (var grup in vm.Gruplar)
             Assert.Contains(Bitisik(grup.Tarih + grup.Kaynak.Seri + grup.Kaynak.Sira + grup.EvrakTipAdi), tablo);
+        // TARİH sütunu tarihi tek satırda tutar: ölçülen genişlik çizilenle aynı.
+        var kelimeler = pdf.GetPages().SelectMany(s => s.GetWords()).Select(k => k.Text).ToHashSet();
+        Assert.All(vm.Gruplar, g => Assert.Contains(g.Tarih, kelimeler));
         foreach (var taslak in vm.Satirlar.OfType<TaslakFaturaSatir>())
             Assert.Contains(Bitisik(taslak.Tarih + taslak.BelgeNo![..7] + taslak.BelgeNo[7..].TrimStart('0') + taslak.Baslik + "İŞLENMEDİ"), tablo);
         // Son satırın bakiyesi ekrandaki güncel bakiye (PDF kuruşsuz yazar).
