@@ -89,6 +89,9 @@ public sealed class AnaSayfaTests(PortalOrtami ortam)
         sp.GetRequiredService<YenilikDeposu>().GorulduOlarakIsaretle(Yenilikler.SurumKodu - 1);
         var guncel = sp.GetRequiredService<HomeViewModel>();
         Assert.True(guncel.YenilikPenceresiAcilmali);
+        // Pencere çalışan sürümü (en yeni notun sürümü) güncel, önceki seriyi eski sayar.
+        Assert.Equal("v" + guncel.SurumSade, Yenilikler.Surumler[0].Etiket);
+        Assert.True(Yenilikler.EskiMi(Yenilikler.Surumler[^1].Etiket, guncel.SurumSade));
         guncel.YenilikleriGorulduIsaretle();
         Assert.True(guncel.YenilikLinkiVar);
 

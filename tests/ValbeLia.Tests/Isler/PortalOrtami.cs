@@ -45,7 +45,7 @@ public sealed class PortalOrtami : IAsyncLifetime
     /// App.BuildServiceProvider'daki kayıtlar, aynı sırayla. <paramref name="adres"/> verilirse istemci
     /// ortak sunucu yerine ona gider (ör. MinSurum ayarlı ikinci sunucu ya da kapalı bir port).
     /// </summary>
-    public ServiceProvider Servisler(BellekOturumDeposu? oturum = null, BellekKimlikDeposu? kimlik = null, string surum = "1.0.0", string? adres = null)
+    public ServiceProvider Servisler(BellekOturumDeposu? oturum = null, BellekKimlikDeposu? kimlik = null, string? surum = null, string? adres = null)
     {
         var config = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
@@ -65,7 +65,7 @@ public sealed class PortalOrtami : IAsyncLifetime
         {
             opts.BaseUrl = config["LorrelinApi:BaseUrl"]!;
             opts.ApiKey = config["LorrelinApi:ApiKey"]!;
-            opts.AppVersion = surum;
+            opts.AppVersion = surum ?? typeof(HomeViewModel).Assembly.GetName().Version!.ToString(3);
             opts.AppId = "valbelia";
         });
         services.AddSingleton<OturumIzi>();
