@@ -39,6 +39,17 @@ public class BakiyeOzetiTests
         Assert.Equal(BakiyeDurumu.Borclu, ozet.Durum);
     }
 
+    [Fact]
+    public void Hesapla_IlkHareketDevirliBakiyeTasirsaOncesiDevirdeKalir()
+    {
+        var bugun = new DateOnly(2024, 1, 10);
+        var ozet = BakiyeOzeti.Hesapla(1100m, [[H(new DateTime(2024, 1, 2), 100, 0, 1100)]], null, bugun);
+
+        // Devir 1.000: ilk hareketin günlük değişimi yalnız kendi borcudur, bütün bakiye değil.
+        Assert.Equal(1000m, ozet.Seri[0]);
+        Assert.Equal(1100m, ozet.Seri[^1]);
+    }
+
     [Theory]
     [InlineData(new double[] { -1, 1 }, true)]
     [InlineData(new double[] { 1, 2 }, false)]

@@ -73,8 +73,8 @@ public sealed record BakiyeOzeti(
                 var tarih = DateOnly.FromDateTime(t);
                 if (tarih < baslangic || tarih > bugun) continue;
 
-                var oncekiBakiye = i > 0 ? kronolojik[i - 1].Bakiye ?? 0m : 0m;
-                var ciro = hareket.Bakiye is { } bakiye ? bakiye - oncekiBakiye : hareket.Borc - hareket.Alacak;
+                var oncekiBakiye = i > 0 ? kronolojik[i - 1].Bakiye : null;
+                var ciro = hareket.Bakiye is { } bakiye && oncekiBakiye is { } onceki ? bakiye - onceki : hareket.Borc - hareket.Alacak;
                 gunlukDegisim[tarih.DayNumber - baslangic.DayNumber] += ciro;
             }
         }
