@@ -21,10 +21,12 @@ public sealed class BulkObservableCollection<T> : ObservableCollection<T>
         CheckReentrancy();
         if (ReferenceEquals(items, this) || ReferenceEquals(items, Items)) { return; }
         var bosaydiMi = Items.Count == 0;
+        // Aynı koleksiyon üzerindeki tembel sorgu temizlemeden önce okunur.
+        var yeniler = items is null ? null : new List<T>(items);
         Items.Clear();
-        if (items is not null)
+        if (yeniler is not null)
         {
-            foreach (var item in items) { Items.Add(item); }
+            foreach (var item in yeniler) { Items.Add(item); }
         }
         if (bosaydiMi && Items.Count == 0) { return; }
         OnPropertyChanged(new PropertyChangedEventArgs("Count"));

@@ -3,6 +3,7 @@ using Microsoft.UI.Xaml;
 using ValbeLia.Core.Abstractions;
 using ValbeLia.Core.Auth;
 using ValbeLia.Core.Util;
+using ValbeLia.Desktop;
 using ValbeLia.Desktop.Services;
 using ValbeLia.Desktop.ViewModels;
 
@@ -53,6 +54,14 @@ public sealed class AnaSayfaTests(PortalOrtami ortam)
         var destek = Assert.Single(vm.DestekKartlari);
         Assert.Equal("1", destek.BildirimMetni);
         Assert.Equal("1 talebinize yeni yanıt var", destek.Aciklama);
+    }
+
+    [Fact]
+    public void KartListesi_KendiUzerindekiSorguylaDegistirilinceOgeleriKalir()
+    {
+        var liste = new BulkObservableCollection<int>([1, 2, 3]);
+        liste.ReplaceAll(liste.Where(x => x != 2));
+        Assert.Equal([1, 3], liste);
     }
 
     [Fact]

@@ -91,6 +91,23 @@ public sealed class SiparisTests(PortalOrtami ortam)
     }
 
     [Fact]
+    public async Task OturumKapaninca_SurenKatalogTekrarDenemesiIptalEdilirKatalogGeriKurulmaz()
+    {
+        using var sp = await ortam.GirisliServisler();
+        var depo = sp.GetRequiredService<IUrunKatalogDeposu>();
+        depo.Sil();
+        var vm = sp.GetRequiredService<SiparisVerViewModel>();
+
+        var tekrar = vm.TekrarDeneCommand.ExecuteAsync(null);     // sunucu yanıtı beklenirken…
+        vm.Sifirla();                                              // …oturum kapanır
+        await tekrar;
+
+        Assert.False(vm.FormGosterilsin);
+        Assert.Null(vm.HataMesaji);
+        Assert.Null(depo.Oku());
+    }
+
+    [Fact]
     public async Task Teklifler_KalemleriAcilirVeTeklifTaslaktakiSepeteAktarilir()
     {
         using var sp = await ortam.GirisliServisler();

@@ -244,6 +244,7 @@ public sealed partial class SiparisVerViewModel : ObservableObject
     public void Sifirla()
     {
         LoadCommand.Cancel();
+        TekrarDeneCommand.Cancel();
         SatirlariBirak();
         Satirlar.ReplaceAll([]);
         _taslaklar.Temizle();
