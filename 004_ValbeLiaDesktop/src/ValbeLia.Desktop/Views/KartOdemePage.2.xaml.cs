@@ -25,14 +25,14 @@ namespace ValbeLia.Desktop.Views;
 /// Kart ödeme sayfası.
 /// </summary>
 [global::WinRT.WinRTRuntimeClassName("Microsoft.UI.Xaml.IUIElementOverrides")]
-[global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_KatalogPageWinRTTypeDetails))]
+[global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_KartOdemePageWinRTTypeDetails))]
 public sealed partial class KartOdemePage : global::Microsoft.UI.Xaml.Controls.Page,
     global::Microsoft.UI.Xaml.Markup.IComponentConnector
 {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler", " 3.0.0.2604")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.Markup.IComponentConnector")]
-    [global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_TekliflerimPage_TekliflerimPage_obj1_BindingsWinRTTypeDetails))]
+    [global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_KartOdemePage_KartOdemePage_obj1_BindingsWinRTTypeDetails))]
     private partial class KartOdemePage_obj1_Bindings :
         global::Microsoft.UI.Xaml.Markup.IComponentConnector,
         IKartOdemePage_Bindings

@@ -217,7 +217,7 @@ namespace ValbeLia.Desktop.Views
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler"," 3.0.0.2604")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::WinRT.WinRTRuntimeClassName("Microsoft.UI.Xaml.IDataTemplateExtension")]
-        [global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_SiparisVerPage_SiparisVerPage_obj26_BindingsWinRTTypeDetails))]
+        [global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_KartOdemePage_KartOdemePage_obj92_BindingsWinRTTypeDetails))]
         private class KartOdemePage_obj92_Bindings :
             global::Microsoft.UI.Xaml.IDataTemplateExtension,
             global::Microsoft.UI.Xaml.Markup.IDataTemplateComponent,
@@ -614,7 +614,7 @@ namespace ValbeLia.Desktop.Views
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.UI.Xaml.Markup.Compiler"," 3.0.0.2604")]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::WinRT.WinRTRuntimeClassName("Microsoft.UI.Xaml.Markup.IComponentConnector")]
-        [global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_TekliflerimPage_TekliflerimPage_obj1_BindingsWinRTTypeDetails))]
+        [global::WinRT.WinRTExposedType(typeof(global::WinRT.ValbeLia_DesktopVtableClasses.ValbeLia_Desktop_Views_KartOdemePage_KartOdemePage_obj1_BindingsWinRTTypeDetails))]
         private partial class KartOdemePage_obj1_Bindings :
             global::Microsoft.UI.Xaml.Markup.IComponentConnector,
             IKartOdemePage_Bindings

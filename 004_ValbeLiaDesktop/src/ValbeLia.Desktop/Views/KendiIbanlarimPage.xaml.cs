@@ -110,7 +110,7 @@ public sealed partial class KendiIbanlarimPage : Page
             bool hata = tamam && !Iban.GecerliMi(ham);
             altYazi.Text = hata ? "IBAN doğrulaması tutmuyor, kontrol edin." : $"{ham.Length}/24 hane";
             altYazi.Foreground = UyariRenkleri.IbanUyariBrush(hata);
-            dialog.IsPrimaryButtonEnabled = !string.IsNullOrWhiteSpace(banka.Text) && tamam;
+            dialog.IsPrimaryButtonEnabled = !string.IsNullOrWhiteSpace(banka.Text) && tamam && !hata;
         }
 
         banka.TextChanged += (s, a) =>
