@@ -34,8 +34,9 @@ public sealed class UrunKatalogDeposu : IUrunKatalogDeposu
         {
             if (!File.Exists(_dosya)) return null;
 
-            using var akis = File.OpenRead(_dosya);
-            var kayit = JsonSerializer.Deserialize<KatalogKaydi>(akis);
+            KatalogKaydi? kayit;
+            using (var akis = File.OpenRead(_dosya))
+                kayit = JsonSerializer.Deserialize<KatalogKaydi>(akis);
             if (kayit is null) return null;
             if (kayit.Sema != Sema) { Sil(); return null; }
 

@@ -35,6 +35,11 @@ public sealed class DpapiKimlikStore : IKimlikStore
             var k = JsonSerializer.Deserialize<StoredKimlik>(dec);
             return k is not null && k.Kullanilabilir ? k : null;
         }
+        catch (Exception ex) when (ex is OperationCanceledException or IOException)
+        {
+            // İptal ya da geçici dosya kilidi: kayıtlı kimlik silinmez.
+            return null;
+        }
         catch
         {
             try { File.Delete(_dosya); } catch { }

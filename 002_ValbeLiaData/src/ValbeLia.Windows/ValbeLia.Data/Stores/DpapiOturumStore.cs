@@ -38,6 +38,11 @@ public sealed class DpapiOturumStore : IOturumStore
             var decrypted = ProtectedData.Unprotect(encrypted, Entropy, DataProtectionScope.CurrentUser);
             return JsonSerializer.Deserialize<StoredSession>(decrypted, JsonOpts);
         }
+        catch (Exception ex) when (ex is OperationCanceledException or IOException)
+        {
+            // İptal ya da geçici dosya kilidi: dosya bozuk değildir, silinmez.
+            return null;
+        }
         catch
         {
             // Okuma veya şifre çözme başarısız → oturumu sıfırla
