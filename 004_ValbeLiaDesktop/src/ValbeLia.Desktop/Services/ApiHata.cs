@@ -47,7 +47,8 @@ public static class ApiHata
                     // `using` ile dispose edilmeli: bu yardımcı sık çağrılıyor, unutulan doküman
                     // GC'ye kalırdı.
                     using var dokuman = JsonDocument.Parse(govde);
-                    if (dokuman.RootElement.TryGetProperty("mesaj", out var mesaj)
+                    if (dokuman.RootElement.ValueKind == JsonValueKind.Object
+                        && dokuman.RootElement.TryGetProperty("mesaj", out var mesaj)
                         && mesaj.ValueKind == JsonValueKind.String)
                     {
                         var m = mesaj.GetString();
@@ -183,7 +184,8 @@ public static class ApiHata
             if (!string.IsNullOrWhiteSpace(govde))
             {
                 using var dokuman = JsonDocument.Parse(govde);
-                if (dokuman.RootElement.TryGetProperty("mesaj", out var alan)
+                if (dokuman.RootElement.ValueKind == JsonValueKind.Object
+                    && dokuman.RootElement.TryGetProperty("mesaj", out var alan)
                     && alan.ValueKind == JsonValueKind.String
                     && alan.GetString() is { Length: > 0 } yazi)
                 {

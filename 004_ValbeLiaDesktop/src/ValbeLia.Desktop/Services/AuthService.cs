@@ -138,6 +138,10 @@ public sealed class AuthService : IAuthService
             yanit = await _api.LoginAsync(
                 new LoginRequestDto(stored.KullaniciAdi, stored.Sifre, "valbelia"), ct).ConfigureAwait(false);
         }
+        catch (OperationCanceledException) when (ApiHata.SayfaKapandiMi(ct))
+        {
+            throw;
+        }
         catch (Exception ex)
         {
             var karar = GirisHatasi.Siniflandir(ApiHata.Kod(ex));

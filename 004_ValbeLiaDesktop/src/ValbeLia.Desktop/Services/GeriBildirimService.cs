@@ -61,7 +61,7 @@ namespace ValbeLia.Desktop.Services
 		{
 			var v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 			var surum = v is not null ? $"{v.Major}.{v.Minor}.{v.Build}" : "?";
-			var arch = 8;
+			var arch = IntPtr.Size * 8;
 			return $"💻 v{surum} ({arch}) · Windows {System.Environment.OSVersion.Version} · {System.Runtime.InteropServices.RuntimeInformation.OSArchitecture}";
 		}
 	}

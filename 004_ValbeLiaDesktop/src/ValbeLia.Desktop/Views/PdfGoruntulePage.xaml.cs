@@ -115,8 +115,8 @@ public sealed partial class PdfGoruntulePage : Page
         try
         {
             byte[] bytes = await File.ReadAllBytesAsync(yol);
-            InMemoryRandomAccessStream ram = new();
-            DataWriter wr = new(ram);
+            using InMemoryRandomAccessStream ram = new();
+            using DataWriter wr = new(ram);
             wr.WriteBytes(bytes);
             await wr.StoreAsync();
             await wr.FlushAsync();

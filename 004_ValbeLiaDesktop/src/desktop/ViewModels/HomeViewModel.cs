@@ -165,7 +165,7 @@ public sealed partial class HomeViewModel : ObservableObject
                 RenkKaynagi = "LorrelinAmber", YumusakRenkKaynagi = "LorrelinAmberSoft",
                 HedefSayfa = typeof(KendiKonumlarimPage), Aciklama = "Mağaza, depo ve şantiye adresleriniz",
             },
-        });
+        }.Where(k => !engellenen.Contains(k.Islem.Key())).ToList());
 
         LorrelinKartlari.ReplaceAll(new List<PortalKart>
         {

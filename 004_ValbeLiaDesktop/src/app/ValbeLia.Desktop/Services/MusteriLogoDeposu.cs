@@ -32,7 +32,7 @@ public sealed class MusteriLogoDeposu
     private static readonly string DiskDosya = Path.Combine(DiskKlasor, "logom.png");
 
     private static readonly Regex ViewBoxDeseni = new(@"viewBox\s*=\s*""([^""]*)""", RegexOptions.IgnoreCase | RegexOptions.Compiled);
-    private static readonly Regex OlcuDeseni = new(@"\b(width|height)\s*=\s*""\s*([0-9.]+)\s*(px)?\s*""", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+    private static readonly Regex OlcuDeseni = new(@"(?<![\w-])(width|height)\s*=\s*""\s*([0-9.]+)\s*(px)?\s*""", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
     private readonly IPortalApi _api;
     private readonly SemaphoreSlim _kilit = new(1, 1);
@@ -125,10 +125,12 @@ public sealed class MusteriLogoDeposu
 
     public void Temizle()
     {
+        _kilit.Wait();
         _png = null;
         _genislik = _yukseklik = 0;
         _diskOkundu = true;
         try { if (File.Exists(DiskDosya)) File.Delete(DiskDosya); } catch { }
+        _kilit.Release();
         Degisti?.Invoke(this, 0);
     }
 

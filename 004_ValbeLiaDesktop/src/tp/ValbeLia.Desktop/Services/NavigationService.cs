@@ -55,7 +55,7 @@ public sealed class NavigationService : INavigationService
     public bool NavigateAndClearStack<TPage>(object? parameter = null) where TPage : Page
     {
         bool ok = Navigate<TPage>(parameter);
-        if (_frame is not null)
+        if (ok && _frame is not null)
             _frame.BackStack.Clear();
         return ok;
     }

@@ -44,6 +44,8 @@ public static class OturumDustuKapisi
         }
         catch (Exception)
         {
+            // Temizlik yarım kalsa da Login'e dönülür.
+            nav.NavigateAndClearStack<LoginPage>();
         }
         finally
         {
