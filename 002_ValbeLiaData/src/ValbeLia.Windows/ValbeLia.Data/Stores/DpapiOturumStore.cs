@@ -45,7 +45,7 @@ public sealed class DpapiOturumStore : IOturumStore
         }
         catch
         {
-            // Okuma veya şifre çözme başarısız → oturumu sıfırla
+            // Şifre çözme ya da ayrıştırma başarısız → oturumu sıfırla
             try { File.Delete(_filePath); } catch { }
             return null;
         }
