@@ -73,14 +73,14 @@ public BekleyenSiparis(string Seri, int Sira, int SatirNo, DateTime? Tarih, stri
         var sb = new System.Text.StringBuilder();
         sb.Append(TurkceArama.Normalize(belgeGosterimi));
         sb.Append(' ').Append(sira.ToString(CultureInfo.InvariantCulture));
-        KatmaDegeri(sb, stokKodu);
-        KatmaDegeri(sb, stokIsim);
-        KatmaDegeri(sb, cariUnvan);
-        KatmaDegeri(sb, cariKodu);
+        ParcaEkle(sb, stokKodu);
+        ParcaEkle(sb, stokIsim);
+        ParcaEkle(sb, cariUnvan);
+        ParcaEkle(sb, cariKodu);
         return sb.ToString();
     }
 
-    internal static void KatmaDegeri(System.Text.StringBuilder sb, string parca)
+    internal static void ParcaEkle(System.Text.StringBuilder sb, string parca)
     {
         if (string.IsNullOrWhiteSpace(parca)) return;
         sb.Append(' ').Append(TurkceArama.Normalize(parca));

@@ -142,10 +142,10 @@ public sealed record CariHareket(
 
     private static string? IlkIkiKelimeBaslikDuzeni(string? ham)
     {
-        var ad = (ham ?? string.Empty).Split(
+        var kelimeler = (ham ?? string.Empty).Split(
             (char[]?)null,
             StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-        var ilkIkisi = ad.Take(2)
+        var ilkIkisi = kelimeler.Take(2)
             .Select(k =>
             {
                 var kucuk = k.ToLower(Bicimler.Tr);

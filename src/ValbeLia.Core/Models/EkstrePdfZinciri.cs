@@ -46,13 +46,13 @@ public static partial class EkstrePdfZinciri
         var sonuc = new List<EkstrePdfSatiri>();
         foreach (var satir in EkstreHarmani.Olustur(hareketler, h => h.Tarih, taslaklar))
         {
-            if (satir.Taslak is { TlSayilir: var tlMi } tasla)
+            if (satir.Taslak is { TlSayilir: var tlMi } taslak)
             {
                 if (tlMi)
                 {
-                    tlBekleyen += tasla.Tutar ?? 0m;
+                    tlBekleyen += taslak.Tutar ?? 0m;
                 }
-                sonuc.Add(new EkstrePdfSatiri(null!, tasla, bakiye - tlBekleyen, tlMi));
+                sonuc.Add(new EkstrePdfSatiri(null!, taslak, bakiye - tlBekleyen, tlMi));
                 continue;
             }
 

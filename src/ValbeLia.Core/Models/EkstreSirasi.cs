@@ -31,7 +31,6 @@ public static class EkstreSirasi
             return 0;
         }
 
-        var ERP = artan[^1].Bakiye;
-        return ERP ?? artan.Sum(h => h.Borc) - artan.Sum(h => h.Alacak);
+        return artan[^1].Bakiye ?? artan.Sum(h => h.Borc) - artan.Sum(h => h.Alacak);
     }
 }

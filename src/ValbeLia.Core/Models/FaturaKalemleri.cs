@@ -34,12 +34,12 @@ public sealed record FaturaKalemleri(
         satirlar,
         orijinalVar ?? false,
         kendiPdfVar ?? true,
-        Bosaltilmis(cariKodu),
-        Bosaltilmis(cariUnvan),
-        Bosaltilmis(srmrkKodu),
-        Bosaltilmis(srmrkIsim));
+        Kirpilmis(cariKodu),
+        Kirpilmis(cariUnvan),
+        Kirpilmis(srmrkKodu),
+        Kirpilmis(srmrkIsim));
 
-    private static string? Bosaltilmis(string? ham) =>
+    private static string? Kirpilmis(string? ham) =>
         string.IsNullOrWhiteSpace(ham) ? null : ham.Trim();
 
     public bool GrMu => GrCari.GrBelgeMi(CariKodu, SrmrkKodu);

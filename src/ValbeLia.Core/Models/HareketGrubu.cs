@@ -106,7 +106,7 @@ public sealed record HareketGrubu
             return [];
         }
 
-        var sira = new List<string>(artan.Count);
+        var anahtarlar = new List<string>(artan.Count);
         var kova = new Dictionary<string, List<CariHareket>>(StringComparer.Ordinal);
 
         for (var i = 0; i < artan.Count; i++)
@@ -116,13 +116,13 @@ public sealed record HareketGrubu
             {
                 satirlar = [];
                 kova[anahtar] = satirlar;
-                sira.Add(anahtar);
+                anahtarlar.Add(anahtar);
             }
 
             satirlar.Add(artan[i]);
         }
 
-        return [.. sira.Select(a => new HareketGrubu(a, kova[a]))];
+        return [.. anahtarlar.Select(a => new HareketGrubu(a, kova[a]))];
     }
 
     /// <summary>Logo değeri olan kayıtları belgede, belgeden yoksa tek kayıtta toplar.</summary>

@@ -70,13 +70,13 @@ public sealed record HesapSatiri
     {
         var karsilastirici = StringComparer.Create(Bicimler.Tr, ignoreCase: true);
 
-        IOrderedEnumerable<HesapSatiri> Grupla(IEnumerable<HesapSatiri> kaynak) =>
+        IOrderedEnumerable<HesapSatiri> Sirala(IEnumerable<HesapSatiri> kaynak) =>
             kaynak.OrderByDescending(x => x.Bakiye)
                 .ThenBy(x => x.Baslik, karsilastirici);
 
         var liste = new List<HesapSatiri>();
-        liste.AddRange(Grupla(cariler.Select(Of)));
-        liste.AddRange(Grupla(grHesaplar.Select(Of)));
+        liste.AddRange(Sirala(cariler.Select(Of)));
+        liste.AddRange(Sirala(grHesaplar.Select(Of)));
         return liste;
     }
 }

@@ -19,5 +19,5 @@ public sealed record PosOdemeDurumSorgu(
     string? BankaAuthCode)
 {
     /// <summary>Ödeme tamamlandı mı (<c>Durum == BASARILI</c>)?</summary>
-    public bool BasariliMi => Durum == "BASARILI";
+    public bool BasariliMi => Durum == PosDurum.Basarili;
 }

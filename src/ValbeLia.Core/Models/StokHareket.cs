@@ -74,16 +74,16 @@ public sealed record StokHareket(
     private static string AramaIndeksiKur(string stokKod, string stokIsim, string seri, int sira, string? belgeNo, string? aciklama)
     {
         var sb = new StringBuilder();
-        Bilesik(sb, stokKod);
-        Bilesik(sb, stokIsim);
-        Bilesik(sb, seri);
-        if (sira > 0) Bilesik(sb, sira.ToString(CultureInfo.InvariantCulture));
-        Bilesik(sb, belgeNo);
-        Bilesik(sb, aciklama);
+        ParcaEkle(sb, stokKod);
+        ParcaEkle(sb, stokIsim);
+        ParcaEkle(sb, seri);
+        if (sira > 0) ParcaEkle(sb, sira.ToString(CultureInfo.InvariantCulture));
+        ParcaEkle(sb, belgeNo);
+        ParcaEkle(sb, aciklama);
         return sb.ToString();
     }
 
-    internal static void Bilesik(StringBuilder sb, string? parca)
+    internal static void ParcaEkle(StringBuilder sb, string? parca)
     {
         if (string.IsNullOrWhiteSpace(parca)) return;
         if (sb.Length > 0) sb.Append(' ');

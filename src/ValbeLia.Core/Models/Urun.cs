@@ -27,11 +27,11 @@ public sealed record Urun(
 
     private static string AramaIndeksiKur(string kod, string isim)
     {
-        var tasarla = new System.Text.StringBuilder();
-        tasarla.Append(ValbeLia.Core.Util.TurkceArama.Normalize(kod));
-        tasarla.Append(' ');
-        tasarla.Append(ValbeLia.Core.Util.TurkceArama.Normalize(isim));
-        return tasarla.ToString();
+        var sb = new System.Text.StringBuilder();
+        sb.Append(ValbeLia.Core.Util.TurkceArama.Normalize(kod));
+        sb.Append(' ');
+        sb.Append(ValbeLia.Core.Util.TurkceArama.Normalize(isim));
+        return sb.ToString();
     }
 
     /// <summary>Bu üründe ikinci veya üçüncü birim var mı?</summary>

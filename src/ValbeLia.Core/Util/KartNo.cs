@@ -66,11 +66,11 @@ public static class KartNo
     var amex = SemaTespit(rakamlar) is "AMEX";
     var sinir = amex ? 15 : 19;
     if (rakamlar.Length > sinir) rakamlar = rakamlar[..sinir];
-    int[] bolunmus = amex ? [4, 10] : [4, 8, 12, 16];
-    var sb = new System.Text.StringBuilder(rakamlar.Length + bolunmus.Length);
+    int[] boslukKonumlari = amex ? [4, 10] : [4, 8, 12, 16];
+    var sb = new System.Text.StringBuilder(rakamlar.Length + boslukKonumlari.Length);
     for (var i = 0; i < rakamlar.Length; i++)
     {
-      if (Array.IndexOf(bolunmus, i) >= 0) sb.Append(' ');
+      if (Array.IndexOf(boslukKonumlari, i) >= 0) sb.Append(' ');
       sb.Append(rakamlar[i]);
     }
     return sb.ToString();

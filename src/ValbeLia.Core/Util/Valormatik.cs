@@ -27,23 +27,23 @@ public static class Valormatik
     {
         if (kalemler.Count == 0) return null;
 
-        var toplam = 0.0;
-        var agirlikliToplam = 0.0;
+        var agirlikliGunToplami = 0.0;
+        var toplamTutar = 0.0;
 
         foreach (var (tarih, tutar) in kalemler)
         {
             if (tutar <= 0) return null;
             // Tarih ile bugün arasındaki tam gün farkı.
-            var gunFarki = (double)(tarih.DayNumber - bugun.DayNumber);
-            toplam += gunFarki * tutar;
-            agirlikliToplam += tutar;
+            var gunFarki = tarih.DayNumber - bugun.DayNumber;
+            agirlikliGunToplami += gunFarki * tutar;
+            toplamTutar += tutar;
         }
 
-        if (agirlikliToplam <= 0) return null;
+        if (toplamTutar <= 0) return null;
 
-        var ortalama = toplam / agirlikliToplam;
+        var ortalama = agirlikliGunToplami / toplamTutar;
         var yuvarlanmis = Yuvarla(ortalama);
-        return new ValormatikSonuc(bugun.AddDays((int)yuvarlanmis), yuvarlanmis, agirlikliToplam);
+        return new ValormatikSonuc(bugun.AddDays((int)yuvarlanmis), yuvarlanmis, toplamTutar);
     }
 
     /// <summary>
