@@ -53,7 +53,7 @@ public static class AramaKutusu
         DependencyObject nesne,
         DependencyPropertyChangedEventArgs e)
     {
-        var dogruMu = e.NewValue is bool bulunanDeger && bulunanDeger;
+        var dogruMu = e.NewValue is bool yeniDeger && yeniDeger;
         if (!dogruMu)
         {
             return;

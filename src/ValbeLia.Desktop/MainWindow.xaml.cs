@@ -239,9 +239,9 @@ public sealed partial class MainWindow : Microsoft.UI.Xaml.Window
         for (int i = 0; i < ekranlar.Count; i++)
         {
             var alan = ekranlar[i].WorkArea;
-            int ortGor = Math.Min(r.X + r.Width,  alan.X + alan.Width)  - Math.Max(r.X, alan.X);
-            int dikGor = Math.Min(r.Y + r.Height, alan.Y + alan.Height) - Math.Max(r.Y, alan.Y);
-            if (ortGor >= minGorunenGenislik && dikGor >= minGorunenYukseklik)
+            int gorunenGenislik = Math.Min(r.X + r.Width,  alan.X + alan.Width)  - Math.Max(r.X, alan.X);
+            int gorunenYukseklik = Math.Min(r.Y + r.Height, alan.Y + alan.Height) - Math.Max(r.Y, alan.Y);
+            if (gorunenGenislik >= minGorunenGenislik && gorunenYukseklik >= minGorunenYukseklik)
                 return true;
         }
         return false;

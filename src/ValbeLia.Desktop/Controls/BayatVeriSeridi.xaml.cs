@@ -53,7 +53,7 @@ public sealed partial class BayatVeriSeridi : UserControl
 
     private void Tekrar_Click(object sender, RoutedEventArgs e)
     {
-        if (TekrarCommand is { } omut && omut.CanExecute(null))
-            omut.Execute(null);
+        if (TekrarCommand is { } komut && komut.CanExecute(null))
+            komut.Execute(null);
     }
 }

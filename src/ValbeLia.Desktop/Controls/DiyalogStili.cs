@@ -12,7 +12,7 @@ public static class DiyalogStili
     {
         if (kok is not null)
             diyalog.XamlRoot = kok;
-        ((FrameworkElement)diyalog).RequestedTheme = TemaFircalari.SeciliElemanTemasi;
+        diyalog.RequestedTheme = TemaFircalari.SeciliElemanTemasi;
         return diyalog;
     }
 }

@@ -115,10 +115,10 @@ public sealed class Sparkline : Grid
             return padY + cizimY * (TersYEkseni ? u : (1 - u));
         }
 
-        var minimumaSifirDahil = min < 0 && max > 0;
+        var sifiriKesiyor = min < 0 && max > 0;
         var sifir = EkseneCevir(0);
 
-        if (SifirCizgisiRengi is { } sifirFirca && minimumaSifirDahil)
+        if (SifirCizgisiRengi is { } sifirFirca && sifiriKesiyor)
         {
             _tuval.Children.Add(new Line { X1 = 0, Y1 = sifir, X2 = genislik, Y2 = sifir,
                 Stroke = sifirFirca, StrokeThickness = 1,
@@ -131,7 +131,7 @@ public sealed class Sparkline : Grid
 
         var renk = Renk ?? new SolidColorBrush(Colors.Gray);
 
-        if (AltBolgeRengi is { } dolgu && minimumaSifirDahil)
+        if (AltBolgeRengi is { } dolgu && sifiriKesiyor)
         {
             _tuval.Children.Add(Egri(noktalar, renk, new Rect(0, 0, genislik, sifir)));
             _tuval.Children.Add(Egri(noktalar, dolgu, new Rect(0, sifir, genislik, Math.Max(0, yukseklik - sifir))));
@@ -143,11 +143,11 @@ public sealed class Sparkline : Grid
 
         // Son nokta, sifirin altinda kaliyorsa alt bolge rengiyle isaretlenir.
         var sonY = EkseneCevir((double)deg[^1]);
-        const double yaricap = 1.4;
-        var dis = CizgiKalinligi * yaricap;
-        var son = new Ellipse { Width = dis * 2, Height = dis * 2,
-            Fill = AltBolgeRengi is { } altRenk && minimumaSifirDahil && sonY > sifir ? altRenk : renk };
-        Canvas.SetLeft(son, (deg.Count - 1) * dx - dis); Canvas.SetTop(son, sonY - dis);
+        const double yaricapCarpani = 1.4;
+        var yaricap = CizgiKalinligi * yaricapCarpani;
+        var son = new Ellipse { Width = yaricap * 2, Height = yaricap * 2,
+            Fill = AltBolgeRengi is { } altRenk && sifiriKesiyor && sonY > sifir ? altRenk : renk };
+        Canvas.SetLeft(son, (deg.Count - 1) * dx - yaricap); Canvas.SetTop(son, sonY - yaricap);
         _tuval.Children.Add(son);
     }
 

@@ -37,9 +37,9 @@ public static class ApiHata
             return ZamanAsimiMesaji;
         }
 
-        if (ex is ApiException ate)
+        if (ex is ApiException api)
         {
-            var govde = ate.Content;
+            var govde = api.Content;
             if (!string.IsNullOrWhiteSpace(govde))
             {
                 try
@@ -64,7 +64,7 @@ public static class ApiHata
                 }
             }
 
-            return DurumMetni(ate.StatusCode);
+            return DurumMetni(api.StatusCode);
         }
 
         // Bağlantı, zaman aşımı, bozuk adres gibi pek çok durumda Message İngilizce ama kısa ve okunaklı
@@ -81,7 +81,7 @@ public static class ApiHata
         return ex switch
         {
             ApiException api => api.StatusCode,
-            LorrelinApiHataException tap => tap.StatusCode,
+            LorrelinApiHataException lorrelin => lorrelin.StatusCode,
             _ => null,
         };
     }
@@ -121,13 +121,13 @@ public static class ApiHata
             var mesaj = Oku(kok, "mesaj");
 
             int? etkinTavan = null;
-            if (kok.TryGetProperty("etkinTavan", out var ham2))
+            if (kok.TryGetProperty("etkinTavan", out var tavanAlani))
             {
                 // Değer yazı ya da sayı olarak gelebilir; ikisi de okunur.
-                etkinTavan = ham2.ValueKind switch
+                etkinTavan = tavanAlani.ValueKind switch
                 {
-                    JsonValueKind.String => int.TryParse(ham2.GetString(), out var s) ? s : null,
-                    JsonValueKind.Number => ham2.TryGetInt32(out var n) ? n : null,
+                    JsonValueKind.String => int.TryParse(tavanAlani.GetString(), out var s) ? s : null,
+                    JsonValueKind.Number => tavanAlani.TryGetInt32(out var n) ? n : null,
                     _ => null,
                 };
             }

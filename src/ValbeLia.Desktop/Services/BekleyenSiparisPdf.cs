@@ -58,7 +58,7 @@ public static class BekleyenSiparisPdf
 
                 page.Header().Column(col =>
                 {
-                    /// <summary>Logo solda + başlık ortada (katmanlar — sütun başlığı <see cref="FaturaPdfBelge"/> ile aynı ölçü).</summary>
+                    /// <summary>Logo solda + başlık ortada (katmanlar — sütun başlığı <see cref="CariEkstrePdf"/> ile aynı ölçü).</summary>
                     col.Item().Layers(layers =>
                     {
                         layers.PrimaryLayer().Height(26).AlignCenter().AlignMiddle().Text("BEKLEYEN SİPARİŞLER")

@@ -102,7 +102,7 @@ public sealed class CariService : ICariService
 
         return new CariHareket(
             d.Tarih,
-            d.EvrakTip.GetValueOrDefault(-1),
+            d.EvrakTip.GetValueOrDefault(CariHareket.EvrakTipBilinmiyor),
             d.Seri ?? string.Empty,
             d.Sira.GetValueOrDefault(),
             d.BelgeNo,

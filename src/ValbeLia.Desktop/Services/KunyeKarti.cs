@@ -44,8 +44,8 @@ public static class KunyeKarti
                 {
                     if (musteriLogo is { } logo)
                     {
-                        col.Item().Width((float)logo.Olcu.Genislik)
-                            .Height((float)logo.Olcu.Yukseklik)
+                        col.Item().Width(logo.Olcu.Genislik)
+                            .Height(logo.Olcu.Yukseklik)
                             .Image(logo.Baytlar).FitArea();
                         col.Item().PaddingBottom(18);
                     }

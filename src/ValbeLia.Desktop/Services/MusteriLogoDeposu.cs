@@ -219,8 +219,8 @@ public sealed class MusteriLogoDeposu
         catch { return null; }
 
         if (raster.Length == 0) return null;
-        var seffaf = SeffafKenariKirp(raster);
-        if (seffaf.HasValue) return seffaf.Value;
+        var kirpilmis = SeffafKenariKirp(raster);
+        if (kirpilmis.HasValue) return kirpilmis.Value;
 
         var olcu = PngOlcusu(raster);
         return olcu is { } v ? (raster, v.Genislik, v.Yukseklik) : null;
@@ -256,20 +256,20 @@ public sealed class MusteriLogoDeposu
                 Windows.Graphics.Imaging.ColorManagementMode.DoNotColorManage)
                 .GetAwaiter().GetResult().DetachPixelData();
 
-            int alt = genislik, ust = -1, solu = yukseklik, sol = -1;
+            int sol = genislik, sag = -1, ust = yukseklik, alt = -1;
             for (int y = 0; y < yukseklik; y++)
             for (int x = 0; x < genislik; x++)
             {
                 int a = pikseller[(y * genislik + x) * 4 + 3];
                 if (a <= 8) continue;
-                if (x < alt) alt = x;
-                if (x > ust) ust = x;
-                if (y < solu) solu = y;
-                if (y > sol) sol = y;
+                if (x < sol) sol = x;
+                if (x > sag) sag = x;
+                if (y < ust) ust = y;
+                if (y > alt) alt = y;
             }
-            if (ust < alt || sol < solu) return null;
-            var kirpimGenislik = (uint)(ust - alt + 1);
-            var kirpimYukseklik = (uint)(sol - solu + 1);
+            if (sag < sol || alt < ust) return null;
+            var kirpimGenislik = (uint)(sag - sol + 1);
+            var kirpimYukseklik = (uint)(alt - ust + 1);
             if (kirpimGenislik >= genislik && kirpimYukseklik >= yukseklik) return null;
 
             var dönüşüm = new Windows.Graphics.Imaging.BitmapTransform
@@ -278,8 +278,8 @@ public sealed class MusteriLogoDeposu
                 ScaledHeight = (uint)yukseklik,
                 Bounds = new Windows.Graphics.Imaging.BitmapBounds
                 {
-                    X = (uint)alt,
-                    Y = (uint)solu,
+                    X = (uint)sol,
+                    Y = (uint)ust,
                     Width = kirpimGenislik,
                     Height = kirpimYukseklik,
                 },
@@ -308,9 +308,9 @@ public sealed class MusteriLogoDeposu
             }
             cikis.Seek(0);
             var okuyucu = new Windows.Storage.Streams.DataReader(cikis);
-            var dönemleyen = (uint)cikis.Size;
-            okuyucu.LoadAsync(dönemleyen).GetAwaiter().GetResult();
-            var kirpikPng = new byte[dönemleyen];
+            var uzunluk = (uint)cikis.Size;
+            okuyucu.LoadAsync(uzunluk).GetAwaiter().GetResult();
+            var kirpikPng = new byte[uzunluk];
             okuyucu.ReadBytes(kirpikPng);
             okuyucu.DetachStream();
             return (kirpikPng, (int)kirpimGenislik, (int)kirpimYukseklik);

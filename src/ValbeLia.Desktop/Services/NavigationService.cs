@@ -12,7 +12,7 @@ using Microsoft.UI.Xaml.Controls;
 public sealed class NavigationService : INavigationService
 {
     private const int DebounceMs = 400;
-    private long _lastNavigateAtTicks;
+    private long _lastNavigateAtMs;
     private Frame? _frame;
 
     public bool CanGoBack => _frame?.CanGoBack ?? false;
@@ -38,9 +38,9 @@ public sealed class NavigationService : INavigationService
 
         // Debounce: son navigate'ten bu yana 400ms geçmediyse atla (sayfa değişse bile).
         long now = Environment.TickCount64;
-        long last = Interlocked.Read(ref _lastNavigateAtTicks);
+        long last = Interlocked.Read(ref _lastNavigateAtMs);
         if (now - last < DebounceMs) return false;
-        Interlocked.Exchange(ref _lastNavigateAtTicks, now);
+        Interlocked.Exchange(ref _lastNavigateAtMs, now);
 
         bool ok = parameter is null
             ? _frame.Navigate(pageType)
@@ -76,7 +76,7 @@ public sealed class NavigationService : INavigationService
     {
         if (_frame?.CanGoBack != true) return false;
         _frame.GoBack();
-        Interlocked.Exchange(ref _lastNavigateAtTicks, 0);
+        Interlocked.Exchange(ref _lastNavigateAtMs, 0);
         return true;
     }
 }

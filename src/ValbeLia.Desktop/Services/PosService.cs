@@ -44,10 +44,10 @@ public sealed class PosService : IPosService
         var d = await _api.GetPosBinAsync(kart[..BinOnEkUzunlugu], ct).ConfigureAwait(false);
         return new PosBinSonuc(
             d.Taninan ?? false,
-            Bosalt(d.BankaKod),
-            Bosalt(d.BankaAd),
-            Bosalt(d.KartTipi),
-            Bosalt(d.Marka),
+            Kirp(d.BankaKod),
+            Kirp(d.BankaAd),
+            Kirp(d.KartTipi),
+            Kirp(d.Marka),
             d.TaksitYapilabilir ?? false,
             TamLogoUrl(d.LogoUrl));
     }
@@ -96,8 +96,8 @@ public sealed class PosService : IPosService
             (d.Mesaj ?? string.Empty).Trim(),
             d.Tutar ?? 0m,
             d.Taksit ?? 1,
-            Bosalt(d.KartSon4),
-            Bosalt(d.BankaAuthCode));
+            Kirp(d.KartSon4),
+            Kirp(d.BankaAuthCode));
     }
 
     public async Task<KartOdemelerim> GetKartlarimAsync(
@@ -145,7 +145,7 @@ public sealed class PosService : IPosService
             d.MaxTaksit ?? 1,
             TamLogoUrl(d.LogoUrl),
             d.TekCekimVarsayilan ?? false,
-            d.TaksitNotu?.Trim() is { Length: > 0 } not_ ? not_ : null);
+            d.TaksitNotu?.Trim() is { Length: > 0 } taksitNotu ? taksitNotu : null);
     }
 
     private static KartOdemem? ToDomain(MusteriKartOdemeDto d, MakbuzTuru tur)
@@ -167,10 +167,10 @@ public sealed class PosService : IPosService
             d.Aciklama?.Trim() ?? string.Empty,
             d.KalemSayisi is { } k and > 0 ? k : 1,
             d.AppMakbuzu ?? false,
-            Bosalt(d.KartSon4));
+            Kirp(d.KartSon4));
     }
 
-    private static string? Bosalt(string? s) => string.IsNullOrWhiteSpace(s) ? null : s.Trim();
+    private static string? Kirp(string? s) => string.IsNullOrWhiteSpace(s) ? null : s.Trim();
 
     private string? TamLogoUrl(string? yol)
     {

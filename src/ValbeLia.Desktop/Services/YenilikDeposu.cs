@@ -41,10 +41,10 @@ public sealed class YenilikDeposu
         if (Oku(SonGorulen) != surumKodu) return false;
         if (Oku(IlkGorulmeSurumu) != surumKodu) return false;
 
-        var anKa = OkuUzun(IlkGorulmeZamani);
-        if (anKa <= 0) return false;
+        var ilkGorulmeMs = OkuUzun(IlkGorulmeZamani);
+        if (ilkGorulmeMs <= 0) return false;
 
-        var acikSureMs = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - anKa;
+        var acikSureMs = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - ilkGorulmeMs;
         return acikSureMs >= 0 && acikSureMs < LinkPenceresiGun * 86_400_000L;
     }
 
