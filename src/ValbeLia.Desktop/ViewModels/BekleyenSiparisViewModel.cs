@@ -117,7 +117,7 @@ public sealed partial class BekleyenSiparisViewModel : ListeEkraniViewModel
         }
         catch (Exception ex)
         {
-            HataKodu = ApiHata.Kod(ex) is { } s ? (int)s : (int?)null;
+            HataKodu = ApiHata.Kod(ex) is { } s ? (int)s : null;
             HataMesaji = ApiHata.Mesaj(ex);
         }
         finally

@@ -45,7 +45,7 @@ public sealed partial class CariHareketlerViewModel : ObservableObject
     [ObservableProperty] public partial string AramaMetni { get; set; } = string.Empty;
 
     /// <summary>Arama kutusu yalnız en az altı grup satırı olan ekstrede gösterilir.</summary>
-    public bool FiltreGosterilsin => _tumSatirlar.Count >= 6;
+    public bool FiltreGosterilsin => _tumSatirlar.Count >= EkstreSuzgeci.FiltreEsigi;
 
     /// <summary>Kutuda bir şey yazıyor mu.</summary>
     public bool AramaDolu => AramaMetni.Length > 0;

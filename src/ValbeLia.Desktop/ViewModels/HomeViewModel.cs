@@ -50,7 +50,7 @@ public sealed partial class HomeViewModel : ObservableObject
         BilgilerimKartlari = new BulkObservableCollection<PortalKart>();
         LorrelinKartlari = new BulkObservableCollection<PortalKart>();
         DestekKartlari = new BulkObservableCollection<PortalKart>();
-        YenilikPenceresiAcilmali = Services.Yenilikler.Mevcut && _yenilikler.Gosterilmeli(8);
+        YenilikPenceresiAcilmali = Services.Yenilikler.Mevcut && _yenilikler.Gosterilmeli(Services.Yenilikler.SurumKodu);
     }
 
     /// <summary>Profil sekmesi başlığı; açık destek talebi varsa rozetle söylenir.</summary>
@@ -113,14 +113,14 @@ public sealed partial class HomeViewModel : ObservableObject
     private void IlkKurulumuIsaretle()
     {
         if (Services.Yenilikler.Mevcut && _yenilikler.IlkKurulum)
-            _yenilikler.IlkKurulumuIsaretle(8);
+            _yenilikler.IlkKurulumuIsaretle(Services.Yenilikler.SurumKodu);
     }
 
     /// <summary>Yenilikleri görüldü olarak işaretler ve bağlantı görünürlüğünü günceller.</summary>
     public void YenilikleriGorulduIsaretle()
     {
-        _yenilikler.GorulduOlarakIsaretle(8);
-        YenilikLinkiVar = Services.Yenilikler.Mevcut && _yenilikler.LinkGosterilmeli(8);
+        _yenilikler.GorulduOlarakIsaretle(Services.Yenilikler.SurumKodu);
+        YenilikLinkiVar = Services.Yenilikler.Mevcut && _yenilikler.LinkGosterilmeli(Services.Yenilikler.SurumKodu);
     }
 
     /// <summary>Lorrelin kartlarının tümü engelliyse sekme de gizlenir.</summary>
@@ -204,7 +204,7 @@ public sealed partial class HomeViewModel : ObservableObject
         OnPropertyChanged(nameof(DestekVar));
 
         IlkKurulumuIsaretle();
-        YenilikLinkiVar = Services.Yenilikler.Mevcut && _yenilikler.LinkGosterilmeli(8);
+        YenilikLinkiVar = Services.Yenilikler.Mevcut && _yenilikler.LinkGosterilmeli(Services.Yenilikler.SurumKodu);
 
         BakiyeyiTazele();
     }

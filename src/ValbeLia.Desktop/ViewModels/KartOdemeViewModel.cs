@@ -431,26 +431,26 @@ public sealed partial class KartOdemeViewModel : ObservableObject
 
     private void AtlananUstAlanlariIsaretle()
     {
-        bool[] cariTamam = [HesapSecilebilir && OdemeCarisi is not null, TutarSayisal is > 0m, KartSahibi.Trim().Length > 0,
+        bool[] alanDolu = [HesapSecilebilir && OdemeCarisi is not null, TutarSayisal is > 0m, KartSahibi.Trim().Length > 0,
             ValbeLia.Core.Util.KartNo.Temiz(KartNo).Length > 0, SktRakam.Length > 0, Cvv.Length > 0];
-        int ilkDolu = -1;
-        for (var i = 0; i < cariTamam.Length; i++)
+        int sonDolu = -1;
+        for (var i = 0; i < alanDolu.Length; i++)
         {
-            if (cariTamam[i])
+            if (alanDolu[i])
             {
-                ilkDolu = i;
+                sonDolu = i;
             }
         }
-        if (ilkDolu < 0)
+        if (sonDolu < 0)
         {
             return;
         }
-        bool[] boslugHatali = [HesapSecilebilir && OdemeCarisi is null, TutarSayisal is not > 0m, KartSahibi.Trim().Length == 0,
+        bool[] alanHatali = [HesapSecilebilir && OdemeCarisi is null, TutarSayisal is not > 0m, KartSahibi.Trim().Length == 0,
             KartNoLuhnGecerli != true, SktRakam.Length != 4, Cvv.Length is not (3 or 4)];
-        if (boslugHatali[1] && ilkDolu > 1) { TutarHatali = true; } // yalnız dolu bir alanın öncesinde boş kalan alan işaretlenir
-        if (boslugHatali[2] && ilkDolu > 2) { KartSahibiHatali = true; }
-        if (boslugHatali[3] && ilkDolu > 3) { KartNoHatali = true; }
-        if (boslugHatali[4] && ilkDolu > 4) { SktHatali = true; }
+        if (alanHatali[1] && sonDolu > 1) { TutarHatali = true; } // yalnız dolu bir alanın öncesinde boş kalan alan işaretlenir
+        if (alanHatali[2] && sonDolu > 2) { KartSahibiHatali = true; }
+        if (alanHatali[3] && sonDolu > 3) { KartNoHatali = true; }
+        if (alanHatali[4] && sonDolu > 4) { SktHatali = true; }
     }
 
     /// <summary>
@@ -700,8 +700,7 @@ public sealed partial class KartOdemeViewModel : ObservableObject
         SktHatali = sktHatali;
         bool cvvHatali = Cvv.Length is not (3 or 4);
         CvvHatali = cvvHatali;
-        bool karSahibiHatali = KartSahibi.Trim().Length == 0;
-        KartSahibiHatali = karSahibiHatali;
+        KartSahibiHatali = KartSahibi.Trim().Length == 0;
         if (TutarHatali || kartNoHatali || sktHatali || cvvHatali)
         {
             return;

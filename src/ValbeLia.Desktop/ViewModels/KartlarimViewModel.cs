@@ -150,7 +150,7 @@ public sealed partial class KartlarimViewModel : ObservableObject
         durum.HataKodu = null;
         if (tur == SeciliTur) GorunumuTazele();
         try {
-            var sayfa = await _pos.GetKartlarimAsync(tur, 1, 50, ct);
+            var sayfa = await _pos.GetKartlarimAsync(tur, 1, PosService.SayfaBoyutu, ct);
             ct.ThrowIfCancellationRequested();
             durum.Kayitlar.Clear();
             durum.Kayitlar.AddRange(sayfa.Kayitlar.Select(k => new KartOdemeSatir(k)));
@@ -178,7 +178,7 @@ public sealed partial class KartlarimViewModel : ObservableObject
         durum.DahaYukleniyor = true;
         if (tur == SeciliTur) GorunumuTazele();
         try {
-            var sayfa = await _pos.GetKartlarimAsync(tur, sonrakiSayfa, 50, ct);
+            var sayfa = await _pos.GetKartlarimAsync(tur, sonrakiSayfa, PosService.SayfaBoyutu, ct);
             ct.ThrowIfCancellationRequested();
             // Sayfalama kayması: aynı satır iki kez gelebilir → yalnız yeniler eklenir.
             var mevcut = durum.Kayitlar.Select(k => k.Anahtar).ToHashSet(StringComparer.Ordinal);

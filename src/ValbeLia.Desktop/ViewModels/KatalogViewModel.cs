@@ -185,8 +185,8 @@ public sealed partial class KatalogViewModel : ObservableObject
 
     private void GruplariKur(IReadOnlyList<KatalogSatir> satirlar)
     {
-        List<KatalogSatir> firma = satirlar.Where(s => Yapi(s, "firma")).ToList();
-        List<KatalogSatir> fabrika = satirlar.Where(s => Yapi(s, "fabrika")).ToList();
+        List<KatalogSatir> firma = satirlar.Where(s => KategoriMi(s, "firma")).ToList();
+        List<KatalogSatir> fabrika = satirlar.Where(s => KategoriMi(s, "fabrika")).ToList();
         List<KatalogSatir> diger = satirlar.Except(firma).Except(fabrika).ToList();
 
         Firma.ReplaceAll(firma);
@@ -227,30 +227,30 @@ public sealed partial class KatalogViewModel : ObservableObject
                 {
                     if (!s.KucukResimVar)
                     {
-                        string? h = await _depo.KucukResimHazirlaAsync(s.Kaynak, token)
+                        string? yol = await _depo.KucukResimHazirlaAsync(s.Kaynak, token)
                             .ConfigureAwait(true); // ARAYÜZE dön
                         if (token.IsCancellationRequested)
                         {
                             return;
                         }
-                        if (h is not null)
+                        if (yol is not null)
                         {
-                            await s.KucukResmiUygulaAsync(h);
+                            await s.KucukResmiUygulaAsync(yol);
                             uretildi = true;
                         }
                     }
                 }
                 else if (!s.KapakVar)
                 {
-                    string? h = await _depo.OnizlemeHazirlaAsync(s.Kaynak, token)
+                    string? yol = await _depo.OnizlemeHazirlaAsync(s.Kaynak, token)
                         .ConfigureAwait(true); // ARAYÜZE dön
                     if (token.IsCancellationRequested)
                     {
                         return;
                     }
-                    if (h is not null)
+                    if (yol is not null)
                     {
-                        await s.KapagiUygulaAsync(h);
+                        await s.KapagiUygulaAsync(yol);
                         uretildi = true;
                     }
                 }
@@ -320,12 +320,12 @@ public sealed partial class KatalogViewModel : ObservableObject
     {
         try
         {
-            string? h = await _depo.KucukResimHazirlaAsync(satir.Kaynak, default).ConfigureAwait(true);
-            if (h is null)
+            string? yol = await _depo.KucukResimHazirlaAsync(satir.Kaynak, default).ConfigureAwait(true);
+            if (yol is null)
             {
                 return;
             }
-            await satir.KucukResmiUygulaAsync(h);
+            await satir.KucukResmiUygulaAsync(yol);
             OnbellekBoyut = _depo.ToplamBoyut();
         }
         catch (Exception)
@@ -376,7 +376,7 @@ public sealed partial class KatalogViewModel : ObservableObject
         GorselleriHazirla([.. Kataloglar]);
     }
 
-    internal static bool Yapi(KatalogSatir s, string ad)
+    internal static bool KategoriMi(KatalogSatir s, string ad)
     {
         return string.Equals(s.Kategori, ad, StringComparison.OrdinalIgnoreCase);
     }
