@@ -130,7 +130,7 @@ public sealed partial class BekleyenSiparislerPage : Page
         {
             var unvan = cari.CariUnvan ?? cari.CariKodu ?? string.Empty;
             var musteriLogo = await App.Services.GetRequiredService<Services.MusteriLogoDeposu>()
-                .BelgeLogosuAsync(2100d, 120d, 24d);
+                .BelgeLogosuAsync(MusteriLogoDeposu.BelgeHedefAlan, MusteriLogoDeposu.BelgeMaxGenislik, MusteriLogoDeposu.BelgeMaxYukseklik);
             var bytes = await Task.Run(() => BekleyenSiparisPdf.Uret(
                 unvan, satirlar, musteriLogo));
             App.Services.GetRequiredService<Services.INavigationService>().Navigate<PdfGoruntulePage>(

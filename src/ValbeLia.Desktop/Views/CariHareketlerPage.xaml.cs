@@ -55,11 +55,11 @@ namespace ValbeLia.Desktop.Views
             {
                  return;
             }
-            if (e.Parameter is not CariHareketlerArg hareketler )
+            if (e.Parameter is not CariHareketlerArg arg )
             {
                 return;
             }
-            ViewModel.Hazirla(hareketler.CariKod, hareketler.Unvan, hareketler.SrmrkKodu);
+            ViewModel.Hazirla(arg.CariKod, arg.Unvan, arg.SrmrkKodu);
             _ = App.Services.GetRequiredService<ValbeLia.Desktop.ViewModels.CariHesaplarViewModel>().LoadCommand.ExecuteAsync(null);
             await ViewModel.LoadCommand.ExecuteAsync(null);
             await Controls.IlkKullanimIpucu.GosterAsync(ExcelIpucu, "hint_ekstre_indir", ViewModel.ExcelVar);
@@ -179,7 +179,7 @@ namespace ValbeLia.Desktop.Views
             try
             {
                 var musteriLogo = await App.Services.GetRequiredService<ValbeLia.Desktop.Services.MusteriLogoDeposu>()
-                    .BelgeLogosuAsync(2100, 120, 24);
+                    .BelgeLogosuAsync(MusteriLogoDeposu.BelgeHedefAlan, MusteriLogoDeposu.BelgeMaxGenislik, MusteriLogoDeposu.BelgeMaxYukseklik);
                 var pdf = await global::System.Threading.Tasks.Task.Run(() => ViewModel.EkstrePdfUret(musteriLogo));
                 if (pdf is null)
                 {

@@ -62,10 +62,8 @@ public sealed partial class FaturaKalemleriPage : Page
         if (satir.Resim is not null || !satir.ResimIstenebilir)
             return;
 
-        var resim = await App.Services.GetRequiredService<StokResimDeposu>()
+        satir.Resim = await App.Services.GetRequiredService<StokResimDeposu>()
             .ResimAsync(satir.Kalem.StokKodu, satir.Kalem.ResimDamga);
-
-        satir.Resim = resim;
     }
 
     protected override void OnNavigatedFrom(NavigationEventArgs e)

@@ -39,7 +39,7 @@ public sealed partial class GeriBildirimPage : Page
     {
         base.OnNavigatedFrom(e);
         ViewModel.LoadCommand.Cancel();
-        ((IAsyncRelayCommand)ViewModel.TalepSecCommand).Cancel();
+        ViewModel.TalepSecCommand.Cancel();
         ViewModel.GonderCommand.Cancel();
         // Menüdeki geri bildirim rozetini tazele.
         App.Services.GetRequiredService<GeriBildirimRozetViewModel>().YenileAsync();
@@ -61,8 +61,7 @@ public sealed partial class GeriBildirimPage : Page
         {
             var dialog = new GeriBildirimYeniDialog { XamlRoot = XamlRoot };
             await dialog.ShowAsync();
-            var id = dialog.OlusturulanId;
-            if (id is { } talepId)
+            if (dialog.OlusturulanId is { } talepId)
             {
                 await ViewModel.YeniTalepAcildiAsync(talepId);
             }

@@ -118,9 +118,8 @@ public sealed partial class KatalogPage : Page
     {
         const double koseYaricapi = 14;
         const double turSuresiMs = 2600;
-        const double isikYaricapi = IsikYaridarSayesi;
 
-        double sol = ox - isikYaricapi, ust = oy - isikYaricapi;
+        double sol = ox - IsikYaricapi, ust = oy - IsikYaricapi;
 
         (double x, double y)[] noktalar =
         {
@@ -160,5 +159,5 @@ public sealed partial class KatalogPage : Page
         return sb;
     }
 
-    private const double IsikYaridarSayesi = 7;
+    private const double IsikYaricapi = 7;
 }

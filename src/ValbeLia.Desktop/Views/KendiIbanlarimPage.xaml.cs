@@ -12,7 +12,7 @@ using ValbeLia.Core.Util;
 using ValbeLia.Desktop.Controls;
 using ValbeLia.Desktop.Services;
 using ValbeLia.Desktop.ViewModels;
-using Uygulama = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace ValbeLia.Desktop.Views;
 
@@ -28,7 +28,7 @@ public sealed partial class KendiIbanlarimPage : Page
     public ObservableCollection<KendiIban> Ibanlar { get; }
 
     private readonly IKendiBilgilerimStore _depo =
-        Uygulama.GetRequiredService<IKendiBilgilerimStore>(App.Services);
+        App.Services.GetRequiredService<IKendiBilgilerimStore>();
 
     public KendiIbanlarimPage()
     {
@@ -54,7 +54,7 @@ public sealed partial class KendiIbanlarimPage : Page
 
     private void Kaydet()
     {
-        _depo.IbanlariYaz([.. Ibanlar.ToArray()]);
+        _depo.IbanlariYaz([.. Ibanlar]);
         DurumuTazele();
     }
 
@@ -78,7 +78,7 @@ public sealed partial class KendiIbanlarimPage : Page
         var iban = new TextBox
         {
             Header = "IBAN",
-            PlaceholderText = "TR12 3456 7890 1234 5678 9012 34",
+            PlaceholderText = Iban.Ipucu,
             Margin = new Thickness(0, 12, 0, 0)
         };
 
@@ -106,9 +106,9 @@ public sealed partial class KendiIbanlarimPage : Page
         void Denetle()
         {
             string ham = Iban.HaneleriAyikla(iban.Text);
-            bool tamam = ham.Length == 24;
+            bool tamam = ham.Length == Iban.Hane;
             bool hata = tamam && !Iban.GecerliMi(ham);
-            altYazi.Text = hata ? "IBAN doğrulaması tutmuyor, kontrol edin." : $"{ham.Length}/24 hane";
+            altYazi.Text = hata ? "IBAN doğrulaması tutmuyor, kontrol edin." : $"{ham.Length}/{Iban.Hane} hane";
             altYazi.Foreground = UyariRenkleri.IbanUyariBrush(hata);
             dialog.IsPrimaryButtonEnabled = !string.IsNullOrWhiteSpace(banka.Text) && tamam && !hata;
         }
@@ -171,7 +171,7 @@ public sealed partial class KendiIbanlarimPage : Page
     #region Kopyalama
 
     /// <summary>Paylaşım metnine eklenen firma unvanı; ilk carinin unvanı, cari yoksa boş.</summary>
-    private static string? FirmaAdi() => Uygulama.GetRequiredService<CariHesaplarViewModel>(App.Services)
+    private static string? FirmaAdi() => App.Services.GetRequiredService<CariHesaplarViewModel>()
         .SadeceCariler.FirstOrDefault()?.Unvan;
 
     /// <summary>Satırdaki IBAN tek dokunuşla panoda.</summary>
@@ -201,7 +201,7 @@ public sealed partial class KendiIbanlarimPage : Page
     /// </summary>
     private void Geri_Click(object sender, RoutedEventArgs e)
     {
-        var gezinme = Uygulama.GetRequiredService<INavigationService>(App.Services);
+        var gezinme = App.Services.GetRequiredService<INavigationService>();
         if (!gezinme.GoBack())
             gezinme.NavigateAndClearStack<HomePage>(null);
     }

@@ -50,9 +50,9 @@ public sealed partial class PdfGoruntulePage : Page
             if (yol is null && arg.Bytes is { Length: > 0 } baytlar)
             {
                 // Baytları geçici dosyaya yaz ve oradan aç.
-                string sinek = DiskKullaniciVerileri.BelgelerKlasoru;
-                Directory.CreateDirectory(sinek);
-                _geciciDosya = Path.Combine(sinek, $"{Guid.NewGuid():N}.pdf");
+                string klasor = DiskKullaniciVerileri.BelgelerKlasoru;
+                Directory.CreateDirectory(klasor);
+                _geciciDosya = Path.Combine(klasor, $"{Guid.NewGuid():N}.pdf");
                 await File.WriteAllBytesAsync(_geciciDosya, baytlar);
                 yol = _geciciDosya;
             }
@@ -152,11 +152,11 @@ public sealed partial class PdfGoruntulePage : Page
         string? kaynak = _arg?.YerelDosyaYolu ?? _geciciDosya;
         if (kaynak is null || !File.Exists(kaynak)) return;
 
-        FileSavePicker tec = new();
-        InitializeWithWindow.Initialize(tec, App.WindowHandle);
-        tec.FileTypeChoices.Add("PDF", new[] { ".pdf" });
-        tec.SuggestedFileName = _arg?.DosyaAdi ?? _arg?.Baslik ?? "belge";
-        StorageFile? hedef = await tec.PickSaveFileAsync();
+        FileSavePicker kayit = new();
+        InitializeWithWindow.Initialize(kayit, App.WindowHandle);
+        kayit.FileTypeChoices.Add("PDF", new[] { ".pdf" });
+        kayit.SuggestedFileName = _arg?.DosyaAdi ?? _arg?.Baslik ?? "belge";
+        StorageFile? hedef = await kayit.PickSaveFileAsync();
         if (hedef is not null)
         {
             try
@@ -179,8 +179,8 @@ public sealed partial class PdfGoruntulePage : Page
 
     private void Geri()
     {
-        INavigationService gidici = App.Services.GetRequiredService<INavigationService>();
-        if (!gidici.GoBack())
-            gidici.NavigateAndClearStack<HomePage>();
+        INavigationService nav = App.Services.GetRequiredService<INavigationService>();
+        if (!nav.GoBack())
+            nav.NavigateAndClearStack<HomePage>();
     }
 }

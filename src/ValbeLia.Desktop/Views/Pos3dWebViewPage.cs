@@ -267,14 +267,14 @@ public sealed partial class Pos3dWebViewPage : Page
             {
                 son = await pos.OdemeDurumSorgulaAsync(_oturum.OrderId);
                 sorguHatasi = null;
-                if (son is not null && son.Durum != "BEKLIYOR_3D")
+                if (son is not null && son.Durum != PosDurum.Bekliyor3D)
                 {
                     break;
                 }
             }
             catch (Exception ex)
             {
-                sorguHatasi = PosHataMesaji.Cevir(ex).Item2;
+                sorguHatasi = PosHataMesaji.Cevir(ex).Ileti;
             }
         }
 
@@ -285,7 +285,7 @@ public sealed partial class Pos3dWebViewPage : Page
             return;
         }
         // Kullanıcı iptal etti ve sonuç hâlâ beklemedeyse ödeme alınmamış olarak gösterilir.
-        if (kullaniciIptali && son?.Durum == "BEKLIYOR_3D")
+        if (kullaniciIptali && son?.Durum == PosDurum.Bekliyor3D)
         {
             await HataGosterAsync("İşlem İptal Edildi", "Banka doğrulaması tamamlanmadığı için ödeme alınmadı.\n\nİşlem No: " + _oturum.OrderId, bannerYaz: false);
             return;
@@ -293,7 +293,7 @@ public sealed partial class Pos3dWebViewPage : Page
         var (baslik, mesaj) = son is not null
             ? son.Durum switch
             {
-                "BEKLIYOR_3D" => ("Sonuç Henüz Belli Değil", "Bankanın nihai cevabı henüz kaydedilmedi."),
+                PosDurum.Bekliyor3D => ("Sonuç Henüz Belli Değil", "Bankanın nihai cevabı henüz kaydedilmedi."),
                 _ => (PosDurum.BasarisizBaslik(son.Durum), string.IsNullOrWhiteSpace(son.Mesaj) ? "Ödeme tamamlanamadı." : son.Mesaj)
             }
             : ("Sonuç Alınamadı", "Banka dönüşü alındı ancak ödeme durumu sorgulanamadı: " + (sorguHatasi ?? "bilinmeyen hata") + ".");
@@ -323,9 +323,9 @@ public sealed partial class Pos3dWebViewPage : Page
             TextWrapping = TextWrapping.Wrap,
             Margin = new Thickness(0, 6, 0, 0)
         });
-        if (sonuc.BankaAuthCode is { Length: > 0 } onKodu)
+        if (sonuc.BankaAuthCode is { Length: > 0 } onayKodu)
         {
-            icerik.Children.Add(MetaSatir("Onay Kodu", onKodu));
+            icerik.Children.Add(MetaSatir("Onay Kodu", onayKodu));
         }
         if (sonuc.KartSon4 is { Length: > 0 } son4)
         {
