@@ -164,10 +164,10 @@ namespace ValbeLia.Desktop.Controls
             for (var k = 0; k < kopyaSayisi; k++)
                 dizi.Children.Add(DiziKur(markalar, yukseklik));
 
-            var uzatma = new TranslateTransform();
-            dizi.RenderTransform = uzatma;
+            var kaydirma = new TranslateTransform();
+            dizi.RenderTransform = kaydirma;
             var ters = sira % 2 == 1;
-            uzatma.X = ters ? -diziGenisligi : 0;
+            kaydirma.X = ters ? -diziGenisligi : 0;
 
             if (hareketli)
             {
@@ -178,7 +178,7 @@ namespace ValbeLia.Desktop.Controls
                     Duration = new Duration(TimeSpan.FromMilliseconds(donguSuresiMs)),
                     RepeatBehavior = RepeatBehavior.Forever,
                 };
-                Storyboard.SetTarget(anim, uzatma);
+                Storyboard.SetTarget(anim, kaydirma);
                 Storyboard.SetTargetProperty(anim, "X");
                 var storyboard = new Storyboard();
                 storyboard.Children.Add(anim);

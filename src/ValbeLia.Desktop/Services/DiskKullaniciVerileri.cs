@@ -23,11 +23,11 @@ namespace ValbeLia.Desktop.Services
 			Views.HomePage._logoBuOturumdaYoklandi = false;
 		}
 
-		private static void Yut(Action is_)
+		private static void Yut(Action islem)
 		{
 			try
 			{
-				is_();
+				islem();
 			}
 			catch
 			{
